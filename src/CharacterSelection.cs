@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Carousel of every character in the session's prefab list; dragging moves the slider along x,

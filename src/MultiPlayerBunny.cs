@@ -1,9 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UI;
-using Assets.Scripts.Achievements;
-using Iap;
 
 public class MultiPlayerBunny : MonoBehaviour {
 	public string ParticipateId = string.Empty;
