@@ -72,7 +72,7 @@ namespace UnityEngine
             {
                 string path = Environment.GetEnvironmentVariable("GAME_PREFS");
                 if (string.IsNullOrEmpty(path))
-                    path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HoppyPops", "prefs.txt");
+                    path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BunnyGame", "prefs.txt");
                 return path;
             }
         }

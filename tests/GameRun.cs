@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Runs the start program as a player would: a script of commands on standard input, the output
+/// lines read back. Each run gets its own prefs file unless one is handed in.
+/// </summary>
+public class GameRun
+{
+    public string Out;
+    public string Error;
+    public List<string> Lines;
+
+    public static string NewPrefs()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".txt");
+    }
+
+    public static GameRun Start(string script, string prefs = null, string scene = null, Dictionary<string, string> settings = null)
+    {
+        ProcessStartInfo info = new ProcessStartInfo("dotnet");
+        info.ArgumentList.Add(typeof(Program).Assembly.Location);
+        if (scene != null) info.ArgumentList.Add(scene);
+        info.RedirectStandardInput = true;
+        info.RedirectStandardOutput = true;
+        info.RedirectStandardError = true;
+        info.Environment["GAME_PREFS"] = prefs ?? NewPrefs();
+        info.Environment["GAME_AD_CONFIG_URL"] = string.Empty;
+        if (settings != null)
+            foreach (KeyValuePair<string, string> pair in settings) info.Environment[pair.Key] = pair.Value;
+        using (Process process = Process.Start(info))
+        {
+            System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
+            System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+            process.StandardInput.Write(script);
+            process.StandardInput.Close();
+            if (!process.WaitForExit(180000)) process.Kill(true);
+            GameRun run = new GameRun { Out = output.Result, Error = error.Result };
+            run.Lines = new List<string>(run.Out.Split('\n', StringSplitOptions.RemoveEmptyEntries));
+            for (int i = 0; i < run.Lines.Count; i++) run.Lines[i] = run.Lines[i].TrimEnd('\r');
+            return run;
+        }
+    }
+
+    /// <summary>
+    /// The index of the first line equal to line after index from, or -1.
+    /// </summary>
+    public int IndexOf(string line, int from = 0)
+    {
+        for (int i = Math.Max(from, 0); i < Lines.Count; i++)
+            if (Lines[i] == line) return i;
+        return -1;
+    }
+}
