@@ -146,7 +146,7 @@ namespace UnityEngine
             yield return true;
             OverUI = true;
             Touch(TouchPhase.Ended, Screen.width / 2f, Screen.height / 2f);
-            if (button.enabled && button.gameObject.activeInHierarchy) button.onClick.Invoke();
+            if (button.enabled && button.gameObject.activeInHierarchy) Engine.Guarded(button.onClick.Invoke);
             yield return true;
         }
 
