@@ -176,12 +176,12 @@ public static partial class Scenes
         ui.NewBestScorePanelText = Build.Text("NewBestScorePanelText", ui.NewBestScorePanel.transform, "0");
 
         ui.CompletedChallengesPanel = Build.UI("CompletedChallengesPanel", c, false);
-        ui.CompletedChallengesText = Build.Text("CompletedChallengesText", ui.CompletedChallengesPanel.transform, "0 - 120");
+        ui.CompletedChallengesText = Build.Text("CompletedChallengesText", ui.CompletedChallengesPanel.transform, string.Empty);
         ui.CurrentChallengePanel = Build.UI("CurrentChallengePanel", c, false);
         Transform current = ui.CurrentChallengePanel.transform;
-        ui.NextChallengeTitleText = Build.Text("NextChallengeTitleText", current, "Challenge 1");
-        ui.NextChallengeDescriptionText = Build.Text("NextChallengeDescriptionText", current, "Destroy 25 blocks in total.");
-        ui.NextChallengeProgressText = Build.Text("NextChallengeProgressText", current, "0 - 25");
+        ui.NextChallengeTitleText = Build.Text("NextChallengeTitleText", current, string.Empty);
+        ui.NextChallengeDescriptionText = Build.Text("NextChallengeDescriptionText", current, string.Empty);
+        ui.NextChallengeProgressText = Build.Text("NextChallengeProgressText", current, string.Empty);
         ui.ChallengeMedal = Build.UI("ChallengeMedal", current, false);
         ui.ChallengeMedal.AddComponent<Image>();
         Build.Fill(ui, c, "Splash", "GiftBoxTitle", "Popsies", "PurchaseOnly", "GameOverTitle", "FreeCharacterPanel", "TapToRestart",

@@ -13,9 +13,23 @@ public class GameRun
     public string Error;
     public List<string> Lines;
 
-    public static string NewPrefs()
+    /// <summary>
+    /// A new prefs file holding the given "key", "value" pairs.
+    /// </summary>
+    public static string NewPrefs(params string[] pairs)
     {
-        return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".txt");
+        string path = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".txt");
+        List<string> lines = new List<string>();
+        for (int i = 0; i + 1 < pairs.Length; i += 2) lines.Add(pairs[i] + "\t" + pairs[i + 1]);
+        File.WriteAllLines(path, lines);
+        return path;
+    }
+
+    public static string Prefs(string path, string key)
+    {
+        foreach (string line in File.ReadAllLines(path))
+            if (line.StartsWith(key + "\t")) return line.Substring(key.Length + 1);
+        return null;
     }
 
     public static GameRun Start(string script, string prefs = null, string scene = null, Dictionary<string, string> settings = null)
@@ -42,6 +56,22 @@ public class GameRun
             for (int i = 0; i < run.Lines.Count; i++) run.Lines[i] = run.Lines[i].TrimEnd('\r');
             return run;
         }
+    }
+
+    public bool Has(string line) { return Lines.Contains(line); }
+
+    /// <summary>
+    /// True when the lines appear in this order.
+    /// </summary>
+    public bool InOrder(params string[] lines)
+    {
+        int at = -1;
+        foreach (string line in lines)
+        {
+            at = IndexOf(line, at + 1);
+            if (at < 0) return false;
+        }
+        return true;
     }
 
     /// <summary>

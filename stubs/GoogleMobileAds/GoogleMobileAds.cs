@@ -50,14 +50,15 @@ namespace GoogleMobileAds.Api
         public void Destroy() { }
     }
 
-    public class InterstitialAd
+    public class FullScreenAd
     {
-        readonly string _unitId;
+        readonly string _kind;
+        protected string _unitId;
         bool _loaded;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string unitId) { _unitId = unitId; }
+        protected FullScreenAd(string kind) { _kind = kind; }
 
         public void LoadAd(AdRequest request)
         {
@@ -70,41 +71,37 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return _loaded; }
 
-        public void Show()
+        public virtual void Show()
         {
             if (!_loaded) return;
             _loaded = false;
-            Engine.Print("ad interstitial " + _unitId);
+            Engine.Print("ad " + _kind + " " + _unitId);
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string unitId) : base("interstitial") { _unitId = unitId; }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
-        bool _loaded;
-        string _unitId;
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
+
+        RewardBasedVideoAd() : base("video") { }
 
         public void LoadAd(AdRequest request, string unitId)
         {
             _unitId = unitId;
-            Engine.OnMainThread(() =>
-            {
-                _loaded = true;
-                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-            });
+            LoadAd(request);
         }
 
-        public bool IsLoaded() { return _loaded; }
-
-        public void Show()
+        public override void Show()
         {
-            if (!_loaded) return;
-            _loaded = false;
-            Engine.Print("ad video " + _unitId);
-            if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
+            bool loaded = IsLoaded();
+            base.Show();
+            if (loaded && OnAdRewarded != null) OnAdRewarded(this, new Reward());
         }
     }
 }
