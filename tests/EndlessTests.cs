@@ -5,7 +5,8 @@ public class EndlessTests
     // The bunny lands on the first block about five seconds after the tap. A swipe pops the block
     // it stands on at its next landing; going up (+z) runs off every level of depth 1 within three
     // hops, and the swipes stop before the game-over screen, where a touch restarts the game.
-    const string PlayUntilFall = "wait 7\ntap\nwait 6\nswipe up\nwait 0.7\nswipe up\nwait 0.7\nswipe up\nwait 0.6\nswipe up\nwait 10\n";
+    public const string SwipeUntilFall = "swipe up\nwait 0.7\nswipe up\nwait 0.7\nswipe up\nwait 0.6\nswipe up\n";
+    const string PlayUntilFall = "wait 7\ntap\nwait 6\n" + SwipeUntilFall + "wait 10\n";
 
     [Fact]
     public void AGamePopsBlocksEndsOnAFallAndKeepsTheBestScore()

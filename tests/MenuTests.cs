@@ -6,7 +6,7 @@ public class MenuTests
     public void ChallengesOpenCloseAndAMetOneCompletesAtGameOver()
     {
         string prefs = GameRun.NewPrefs("ShowTutorial", "no", "BlocksDestroyedInTotal", "24", "Coins", "0");
-        GameRun run = GameRun.Start("wait 7\nclick AchievementsButton\nclick CloseChallengesButton\nclick AchievementsButton\nkey Escape\ntap\nwait 6\nswipe up\nwait 14\n", prefs);
+        GameRun run = GameRun.Start("wait 7\nclick AchievementsButton\nclick CloseChallengesButton\nclick AchievementsButton\nkey Escape\ntap\nwait 6\n" + EndlessTests.SwipeUntilFall + "wait 14\n", prefs);
 
         Assert.True(run.InOrder("text CompletedChallengesText: 0 - 120", "text NextChallengeTitleText: Challenge 1",
             "text NextChallengeDescriptionText: Destroy 25 blocks in total.", "text NextChallengeProgressText: 24 - 25",

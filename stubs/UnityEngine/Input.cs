@@ -142,10 +142,10 @@ namespace UnityEngine
                 yield break;
             }
             OverUI = true;
-            Touch(TouchPhase.Began, Screen.width / 2f, Screen.height / 2f);
+            Touch(TouchPhase.Began, Screen.width / 2f, 0f);
             yield return true;
             OverUI = true;
-            Touch(TouchPhase.Ended, Screen.width / 2f, Screen.height / 2f);
+            Touch(TouchPhase.Ended, Screen.width / 2f, 0f);
             if (button.enabled && button.gameObject.activeInHierarchy) Engine.Guarded(button.onClick.Invoke);
             yield return true;
         }

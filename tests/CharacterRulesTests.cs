@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+[Collection("World")]
+public class CharacterRulesTests
+{
+    public CharacterRulesTests()
+    {
+        World.Menu();
+    }
+
+    static SessionManager Session(string[] names, int purchaseOnly)
+    {
+        SessionManager world = SessionManager.current;
+        SessionManager.current = null;
+        GameObject go = new GameObject("Session");
+        go.SetActive(false);
+        SessionManager session = go.AddComponent<SessionManager>();
+        session.CharacterPrefabs = new GameObject[names.Length];
+        for (int i = 0; i < names.Length; i++) session.CharacterPrefabs[i] = new GameObject(names[i]);
+        session.PurchaseOnlyCharacters = new[] { session.CharacterPrefabs[purchaseOnly] };
+        go.SetActive(true);
+        SessionManager.current = world;
+        return session;
+    }
+
+    [Fact]
+    public void GiftsComeOnlyFromLockedCharactersThatCanBeWon()
+    {
+        SessionManager session = Session(new[] { "GiftA", "GiftB", "GiftC", "GiftD" }, 3);
+        Assert.True(session.IsCharacterUnLocked("GiftA"));
+        Assert.Equal("GiftA", session.CurrentCharacter);
+        session.Coins = 199;
+        Assert.False(session.CanUnlockFreeGift());
+        session.Coins = 200;
+        Assert.True(session.CanUnlockFreeGift());
+        for (int i = 0; i < 20; i++)
+            Assert.Contains(session.GetRandomGiftCharacter().name, new[] { "GiftB", "GiftC" });
+
+        int bought = session.CharactersBought;
+        session.OnCharacterUnlock("GiftB");
+        Assert.Equal("GiftC", session.GetRandomGiftCharacter().name);
+        Assert.False(session.AllGiftsUnlocked());
+        session.OnCharacterPurchased("GiftC");
+        Assert.Equal(bought + 1, session.CharactersBought);
+        Assert.True(session.AllGiftsUnlocked());
+        Assert.False(session.CanUnlockFreeGift());
+        Assert.False(session.IsCharacterUnLocked("GiftD"));
+        Assert.Equal("GiftA", session.GetCharacterPrefab("Nobody").name);
+    }
+
+    [Fact]
+    public void AStoreThatAnswersPaidUnlocksTheCharacterWithTheReveal()
+    {
+        UIManager.current.GameStatus = UIManager.GameStatuses.Menu;
+        UIManager.current.OpenCharacterSelection();
+        Assert.Equal("com.elreno.hoppypops.fox", ShopManager.current.GetProductId("Fox"));
+        Assert.Equal("com.elreno.hoppypops.bigpanda", ShopManager.current.GetProductId("Big Panda"));
+        UnityPurchasing.AnswerPaid = true;
+        try
+        {
+            ShopManager.current.Purchase("Fox");
+            Assert.True(ShopManager.current.PurchaseInProgress);
+            for (int i = 0; i < 5 && ShopManager.current.PurchaseInProgress; i++) Engine.Frame();
+        }
+        finally
+        {
+            UnityPurchasing.AnswerPaid = false;
+        }
+        Assert.False(ShopManager.current.PurchaseInProgress);
+        Assert.True(SessionManager.current.IsCharacterUnLocked("Fox"));
+        Transform fox = CharacterSelection.current._slider.Find("Fox");
+        Assert.Equal("Pops", fox.tag);
+        Assert.Equal(Prefabs.Characters[1].transform.GetChild(0).name, fox.GetChild(0).name);
+        UIManager.current.CloseCharacterSelection();
+    }
+
+    [Fact]
+    public void AStoreWithNoProductsFailsEveryPurchase()
+    {
+        UIManager.current.GameStatus = UIManager.GameStatuses.Menu;
+        UIManager.current.OpenCharacterSelection();
+        SessionManager world = SessionManager.current;
+        ShopManager worldShop = ShopManager.current;
+        SessionManager.current = Session(new[] { "OnlyOne" }, 0);
+        ShopManager.current = null;
+        ShopManager shop = new GameObject("Shop").AddComponent<ShopManager>();
+        try
+        {
+            shop.Purchase("OnlyOne");
+            shop.Purchase("OnlyOne");
+            for (int i = 0; i < 5; i++) Engine.Frame();
+            Assert.Equal("Purchase Failed!", CharacterSelection.current.PurchaseStatusText.text);
+            CharacterSelection.current.PurchaseStatusText.text = string.Empty;
+            shop.Purchase("OnlyOne");
+            Assert.Equal("Purchase Failed!", CharacterSelection.current.PurchaseStatusText.text);
+        }
+        finally
+        {
+            SessionManager.current = world;
+            ShopManager.current = worldShop;
+            UIManager.current.CloseCharacterSelection();
+        }
+    }
+}
