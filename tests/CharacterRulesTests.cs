@@ -62,7 +62,7 @@ public class CharacterRulesTests
         {
             ShopManager.current.Purchase("Fox");
             Assert.True(ShopManager.current.PurchaseInProgress);
-            for (int i = 0; i < 5 && ShopManager.current.PurchaseInProgress; i++) Engine.Frame();
+            World.Frames(5);
         }
         finally
         {
@@ -90,7 +90,7 @@ public class CharacterRulesTests
         {
             shop.Purchase("OnlyOne");
             shop.Purchase("OnlyOne");
-            for (int i = 0; i < 5; i++) Engine.Frame();
+            World.Frames(5);
             Assert.Equal("Purchase Failed!", CharacterSelection.current.PurchaseStatusText.text);
             CharacterSelection.current.PurchaseStatusText.text = string.Empty;
             shop.Purchase("OnlyOne");

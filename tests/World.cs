@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The Menu scene built once in this process, so rule tests can call the game's managers as the
-/// scene joins them. Its prefs go to a file of its own.
+/// scene joins them and run frames without pacing. Its prefs go to a file of its own.
 /// </summary>
 public static class World
 {
@@ -17,7 +17,23 @@ public static class World
         _built = true;
         Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "game-world-" + Guid.NewGuid().ToString("N") + ".txt"));
         Engine.RegisterScene("Menu", Scenes.Menu);
+        Engine.RegisterScene("Puzzle Mode", Scenes.PuzzleMode);
         Engine.BuildScene("Menu");
+    }
+
+    /// <summary>
+    /// A new Puzzle Mode scene beside the menu, as a fresh load would make it.
+    /// </summary>
+    public static PuzzleMode Puzzle()
+    {
+        Menu();
+        Engine.BuildScene("Puzzle Mode", true);
+        return PuzzleMode.current;
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Engine.Frame();
     }
 }
 

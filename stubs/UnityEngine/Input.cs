@@ -98,7 +98,7 @@ namespace UnityEngine
                     if (words.Length == 2 && Enum.TryParse(words[1], out key) && key != KeyCode.None) return Key(key);
                     break;
                 case "click":
-                    if (words.Length == 2) return Click(words[1]);
+                    if (words.Length >= 2) return Click(line.Substring(5).Trim());
                     break;
                 case "quit":
                     if (words.Length == 1) return Quit();
