@@ -8,7 +8,7 @@ public static class Prefabs
 {
     static Transform _root;
     static GameObject[] _bricks, _effects, _characters, _lockedCharacters;
-    static GameObject _oneShot;
+    static GameObject _oneShot, _multiPlayerBunny;
 
     public static readonly string[] CharacterNames = { "Bunny", "Fox", "Panda", "Penguin", "Robot" };
 
@@ -109,6 +109,24 @@ public static class Prefabs
                 _oneShot.AddComponent<AutoDestroy>().Delay = 2f;
             }
             return _oneShot;
+        }
+    }
+
+    /// <summary>
+    /// Multiplayer.PlayerPrefab: a bunny with its own-player marker and parachute, off until placed.
+    /// </summary>
+    public static GameObject MultiPlayerBunny
+    {
+        get
+        {
+            if (_multiPlayerBunny != null) return _multiPlayerBunny;
+            _multiPlayerBunny = Build.Object("MultiPlayerBunny", Root, Vector3.zero);
+            _multiPlayerBunny.AddComponent<Rigidbody>();
+            _multiPlayerBunny.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
+            MultiPlayerBunny bunny = _multiPlayerBunny.AddComponent<MultiPlayerBunny>();
+            bunny.SelfIndicator = Build.Object("SelfIndicator", _multiPlayerBunny.transform, new Vector3(0f, 1f, 0f), false);
+            bunny._parachuete = Build.Object("Parachute", _multiPlayerBunny.transform, new Vector3(0f, 1f, 0f), false).transform;
+            return _multiPlayerBunny;
         }
     }
 }

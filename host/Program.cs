@@ -12,6 +12,7 @@ public static class Program
         Engine.RegisterScene("Loading", Scenes.Loading);
         Engine.RegisterScene("Menu", Scenes.Menu);
         Engine.RegisterScene("Puzzle Mode", Scenes.PuzzleMode);
+        Engine.RegisterScene("MultiPlayer", Scenes.MultiPlayer);
         Engine.RegisterScene("Keyboard", Scenes.Keyboard);
         Engine.Run(args.Length > 0 ? args[0] : "Loading", Console.In);
     }

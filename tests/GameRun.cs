@@ -32,7 +32,18 @@ public class GameRun
         return null;
     }
 
+    Process _process;
+    System.Threading.Tasks.Task<string> _output, _error;
+
     public static GameRun Start(string script, string prefs = null, string scene = null, Dictionary<string, string> settings = null)
+    {
+        return Launch(script, prefs, scene, settings).Finish();
+    }
+
+    /// <summary>
+    /// Starts the game and hands it the whole script; Finish waits for it to quit.
+    /// </summary>
+    public static GameRun Launch(string script, string prefs = null, string scene = null, Dictionary<string, string> settings = null)
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet");
         info.ArgumentList.Add(typeof(Program).Assembly.Location);
@@ -44,18 +55,24 @@ public class GameRun
         info.Environment["GAME_AD_CONFIG_URL"] = string.Empty;
         if (settings != null)
             foreach (KeyValuePair<string, string> pair in settings) info.Environment[pair.Key] = pair.Value;
-        using (Process process = Process.Start(info))
-        {
-            System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
-            System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
-            process.StandardInput.Write(script);
-            process.StandardInput.Close();
-            if (!process.WaitForExit(180000)) process.Kill(true);
-            GameRun run = new GameRun { Out = output.Result, Error = error.Result };
-            run.Lines = new List<string>(run.Out.Split('\n', StringSplitOptions.RemoveEmptyEntries));
-            for (int i = 0; i < run.Lines.Count; i++) run.Lines[i] = run.Lines[i].TrimEnd('\r');
-            return run;
-        }
+        GameRun run = new GameRun();
+        run._process = Process.Start(info);
+        run._error = run._process.StandardError.ReadToEndAsync();
+        run._output = run._process.StandardOutput.ReadToEndAsync();
+        run._process.StandardInput.Write(script);
+        run._process.StandardInput.Close();
+        return run;
+    }
+
+    public GameRun Finish()
+    {
+        if (!_process.WaitForExit(180000)) _process.Kill(true);
+        Out = _output.Result;
+        Error = _error.Result;
+        Lines = new List<string>(Out.Split('\n', StringSplitOptions.RemoveEmptyEntries));
+        for (int i = 0; i < Lines.Count; i++) Lines[i] = Lines[i].TrimEnd('\r');
+        _process.Dispose();
+        return this;
     }
 
     public bool Has(string line) { return Lines.Contains(line); }

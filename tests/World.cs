@@ -18,6 +18,7 @@ public static class World
         Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "game-world-" + Guid.NewGuid().ToString("N") + ".txt"));
         Engine.RegisterScene("Menu", Scenes.Menu);
         Engine.RegisterScene("Puzzle Mode", Scenes.PuzzleMode);
+        Engine.RegisterScene("MultiPlayer", Scenes.MultiPlayer);
         Engine.BuildScene("Menu");
     }
 
@@ -29,6 +30,19 @@ public static class World
         Menu();
         Engine.BuildScene("Puzzle Mode", true);
         return PuzzleMode.current;
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, giving the network a moment between them.
+    /// </summary>
+    public static bool FramesUntil(System.Func<bool> condition, int most = 600)
+    {
+        for (int i = 0; i < most && !condition(); i++)
+        {
+            Engine.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
+        return condition();
     }
 
     public static void Frames(int count)

@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("World")]
+public class MultiplayerRulesTests
+{
+    static string Message(params byte[] data) { return Convert.ToBase64String(data); }
+
+    static MultiPlayerBunny Bunny(string id)
+    {
+        foreach (GameObject go in Engine.Objects)
+        {
+            MultiPlayerBunny bunny = go.GetComponent<MultiPlayerBunny>();
+            if (bunny != null && go.activeInHierarchy && bunny.ParticipateId == id) return bunny;
+        }
+        return null;
+    }
+
+    [Fact]
+    public void TheGameTradesCharactersAndArenasMovesOnlyTheJumpersBunnyAndCountsTheDeadForItsPlace()
+    {
+        World.Menu();
+        using (RoomServerRun server = new RoomServerRun())
+        {
+            Environment.SetEnvironmentVariable("GAME_ROOM_SERVER", server.Address);
+            Engine.BuildScene("MultiPlayer", true);
+            Multiplayer multiplayer = Multiplayer.current;
+            Assert.True(World.FramesUntil(() => multiplayer.DialogueText.text == "Connecting..."));
+            System.Threading.Thread.Sleep(300);
+            RoomServerTests.Client a = new RoomServerTests.Client(server), b = new RoomServerTests.Client(server);
+            a.Send("JOIN 2 3");
+            b.Send("JOIN 2 3");
+            Assert.Equal("ROOM p2 p1,p2,p3", a.Read());
+            b.Read();
+
+            // The first participant sends its character and picks the arena; a 73 is answered with a 74.
+            Assert.True(World.FramesUntil(() => multiplayer.GetUser("p2").id == "p2"));
+            Assert.Equal("FROM p1 " + Message(GameSettings.StringToByte("C-" + SessionManager.current.CurrentCharacter)), a.Read());
+            byte[] pick = Convert.FromBase64String(a.Read().Substring("FROM p1 ".Length));
+            Assert.Equal(73, pick[0]);
+            Assert.InRange(pick[1], 1, 10);
+            a.Send("ALL " + Message(GameSettings.StringToByte("C-Fox")));
+            a.Send("TO p1 " + Message(73, 4));
+            Assert.True(World.FramesUntil(() => multiplayer.SurviveText.activeSelf));
+            Assert.Equal("FROM p1 " + Message(74, 4), a.Read());
+            Assert.Equal("Fox", multiplayer.GetUser("p2").character);
+            Assert.Equal("", multiplayer.GetUser("p3").character);
+            Assert.Equal("Fox(Clone)", Bunny("p2").transform.GetChild(Bunny("p2").transform.childCount - 1).name);
+
+            // Arena 4's spawn points stand in five by five patches of land; p2 jumps one block up.
+            World.Frames(240);
+            Vector3 p2 = Bunny("p2").transform.position, p3 = Bunny("p3").transform.position;
+            Vector3 to = new Vector3(Mathf.Round(p2.x), 0f, Mathf.Round(p2.z) + 1f);
+            a.Send("ALL " + Message(65, 1, 0, 0, 1, (byte)to.x, 0, (byte)to.z));
+            Assert.True(World.FramesUntil(() => Mathf.Abs(Bunny("p2").transform.position.z - to.z) < 0.01f, 240));
+            Assert.Equal(to.x, Bunny("p2").transform.position.x, 2);
+            Assert.Equal(p3.x, Bunny("p3").transform.position.x, 2);
+            Assert.Equal(p3.z, Bunny("p3").transform.position.z, 2);
+
+            Bunny("p3").IsDead = true;
+            multiplayer.OnDeathEnter(Vector3.zero, true);
+            Assert.True(World.FramesUntil(() => multiplayer.ResultPlace.text != string.Empty, 120));
+            Assert.Equal("2nd place", multiplayer.ResultPlace.text);
+            Leaderboards.current.LeaveRoom();
+        }
+    }
+}

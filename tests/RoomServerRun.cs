@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+
+/// <summary>
+/// The stand-in room server on a free loopback port, for one test.
+/// </summary>
+public sealed class RoomServerRun : IDisposable
+{
+    readonly Process _process;
+    public readonly string Address;
+
+    public RoomServerRun()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        Address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        ProcessStartInfo info = new ProcessStartInfo("dotnet");
+        info.ArgumentList.Add(typeof(RoomServer).Assembly.Location);
+        info.Environment["GAME_ROOM_SERVER"] = Address;
+        info.RedirectStandardOutput = true;
+        _process = Process.Start(info);
+        _process.StandardOutput.ReadLine();
+    }
+
+    public Dictionary<string, string> Setting { get { return new Dictionary<string, string> { { "GAME_ROOM_SERVER", Address } }; } }
+
+    public void Dispose()
+    {
+        _process.Kill(true);
+        _process.Dispose();
+    }
+}
