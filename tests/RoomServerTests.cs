@@ -31,6 +31,7 @@ public class RoomServerTests
         {
             Client a = new Client(server), b = new Client(server), c = new Client(server), d = new Client(server);
             a.Send("JOIN 2 3");
+            System.Threading.Thread.Sleep(200);
             b.Send("JOIN 1 3");
             System.Threading.Thread.Sleep(300);
             Assert.True(a.Waiting() && b.Waiting());
