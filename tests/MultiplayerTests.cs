@@ -39,8 +39,7 @@ public class MultiplayerTests
     [Fact]
     public void WithNoServerTheMatchFailsAndATapRetries()
     {
-        string nowhere;
-        using (RoomServerRun server = new RoomServerRun()) nowhere = server.Address;
+        string nowhere = RoomServerRun.FreeAddress();
         GameRun run = GameRun.Start(ToTheArena + "wait 2\ntap\nwait 2\nclick HomeButton\nwait 1\n", null, null, new Dictionary<string, string> { { "GAME_ROOM_SERVER", nowhere } });
 
         Assert.Equal("", run.Error);

@@ -12,12 +12,21 @@ public sealed class RoomServerRun : IDisposable
     readonly Process _process;
     public readonly string Address;
 
-    public RoomServerRun()
+    /// <summary>
+    /// A loopback address with a port that nothing listens on.
+    /// </summary>
+    public static string FreeAddress()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
-        Address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        string address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return address;
+    }
+
+    public RoomServerRun()
+    {
+        Address = FreeAddress();
         ProcessStartInfo info = new ProcessStartInfo("dotnet");
         info.ArgumentList.Add(typeof(RoomServer).Assembly.Location);
         info.Environment["GAME_ROOM_SERVER"] = Address;
