@@ -4,11 +4,8 @@ public static partial class Scenes
 {
     public static void MultiPlayer()
     {
-        GameObject canvas = Build.UI("Canvas", null);
-        Transform c = canvas.transform;
-        SoundManager(c);
-        PoolManager();
-        Camera camera = Camera();
+        Camera camera;
+        Transform c = GameScene(out camera);
         camera.transform.position = new Vector3(6f, 12f, -6f);
         Transform death = Death();
         death.position = new Vector3(6f, -10f, 6f);

@@ -1,15 +1,11 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
     public static void PuzzleMode()
     {
-        GameObject canvas = Build.UI("Canvas", null);
-        Transform c = canvas.transform;
-        SoundManager(c);
-        PoolManager();
-        Camera camera = Camera();
+        Camera camera;
+        Transform c = GameScene(out camera);
 
         PuzzleMode puzzle = Build.Object("PuzzleMode", null, Vector3.zero).AddComponent<PuzzleMode>();
         puzzle.GameCamera = camera.transform;

@@ -22,7 +22,19 @@ public static partial class Scenes
         return camera.AddComponent<Camera>();
     }
 
-    static SoundManager SoundManager(Transform canvas)
+    /// <summary>
+    /// What every game scene holds: its canvas (returned), SoundManager, PoolManager and camera.
+    /// </summary>
+    static Transform GameScene(out Camera camera)
+    {
+        Transform canvas = Build.UI("Canvas", null).transform;
+        SoundManager();
+        PoolManager();
+        camera = Camera();
+        return canvas;
+    }
+
+    static SoundManager SoundManager()
     {
         GameObject go = Build.Object("SoundManager", null, Vector3.zero);
         go.AddComponent<AudioSource>().clip = Clip("ScoreSound");
@@ -90,7 +102,7 @@ public static partial class Scenes
         config.ChartboostObj.AddComponent<ChartboostAds>();
 
         GameObject canvas = Build.UI("Canvas", null);
-        SoundManager sound = SoundManager(canvas.transform);
+        SoundManager sound = SoundManager();
         PoolManager();
         GameManager game = Build.Object("GameManager", null, Vector3.zero).AddComponent<GameManager>();
         game.Death = Death();

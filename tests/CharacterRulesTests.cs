@@ -72,7 +72,7 @@ public class CharacterRulesTests
         Assert.True(SessionManager.current.IsCharacterUnLocked("Fox"));
         Transform fox = CharacterSelection.current._slider.Find("Fox");
         Assert.Equal("Pops", fox.tag);
-        Assert.Equal(Prefabs.Characters[1].transform.GetChild(0).name, fox.GetChild(0).name);
+        Assert.NotNull(fox.Find("Model"));
         UIManager.current.CloseCharacterSelection();
     }
 

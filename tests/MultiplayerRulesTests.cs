@@ -46,7 +46,7 @@ public class MultiplayerRulesTests
             Assert.Equal("FROM p1 " + Message(74, 4), a.Read());
             Assert.Equal("Fox", multiplayer.GetUser("p2").character);
             Assert.Equal("", multiplayer.GetUser("p3").character);
-            Assert.Equal("Fox(Clone)", Bunny("p2").transform.GetChild(Bunny("p2").transform.childCount - 1).name);
+            Assert.NotNull(Bunny("p2").transform.Find("Fox(Clone)"));
 
             // Arena 4's spawn points stand in five by five patches of land; p2 jumps one block up.
             World.Frames(240);

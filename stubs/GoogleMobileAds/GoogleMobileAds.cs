@@ -15,10 +15,7 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public double Amount = 1;
-    }
+    public class Reward : EventArgs { }
 
     public class AdRequest
     {

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, E, W, X, Z }
 

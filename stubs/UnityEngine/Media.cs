@@ -29,7 +29,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
+        public Color color = new Color(1f, 1f, 1f, 1f);
     }
 
     public class Renderer : Component

@@ -143,9 +143,7 @@ namespace UnityEngine
         internal bool _done;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float _seconds;
         public WaitForSeconds(float seconds) { _seconds = seconds; }

@@ -66,7 +66,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -163,7 +162,6 @@ namespace UnityEngine
                 {
                     best = near;
                     hit.collider = c;
-                    hit.distance = near;
                 }
             }
             return hit.collider != null;

@@ -29,7 +29,7 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         string _text = string.Empty;
-        public Color color = Color.white;
+        public Color color = new Color(1f, 1f, 1f, 1f);
 
         public string text
         {
@@ -47,7 +47,7 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
+        public Color color = new Color(1f, 1f, 1f, 1f);
     }
 
     public class Button : Behaviour
