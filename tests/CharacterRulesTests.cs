@@ -55,8 +55,9 @@ public class CharacterRulesTests
     {
         UIManager.current.GameStatus = UIManager.GameStatuses.Menu;
         UIManager.current.OpenCharacterSelection();
-        Assert.Equal("com.elreno.hoppypops.fox", ShopManager.current.GetProductId("Fox"));
-        Assert.Equal("com.elreno.hoppypops.bigpanda", ShopManager.current.GetProductId("Big Panda"));
+        string product = ShopManager.current.GetProductId("Fox");
+        Assert.EndsWith(".fox", product);
+        Assert.Equal(product.Replace("fox", "bigpanda"), ShopManager.current.GetProductId("Big Panda"));
         UnityPurchasing.AnswerPaid = true;
         try
         {

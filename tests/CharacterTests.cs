@@ -24,6 +24,7 @@ public class CharacterTests
         Assert.True(run.InOrder("text RestorePurchaseStatus: Please wait...", "text RestorePurchaseStatus: Done!", "text CharacterName: Fox",
             "text PurchaseStatusText: Please Wait...", "text PurchaseStatusText: Purchase Failed!", "text PurchaseStatusText: Please Wait...",
             "text PurchaseStatusText: Purchase Failed!"), run.Out);
+        Assert.Equal(2, run.Lines.FindAll(l => l.StartsWith("store ") && l.EndsWith(".fox")).Count);
         Assert.DoesNotContain("_unlocked", System.IO.File.ReadAllText(prefs));
     }
 

@@ -116,6 +116,7 @@ namespace UnityEngine.Purchasing
             public void InitiatePurchase(string productId)
             {
                 Product product = Array.Find(products.all, p => p.definition.id == productId);
+                Engine.Print("store " + productId);
                 Engine.OnMainThread(() =>
                 {
                     if (product == null) Listener.OnPurchaseFailed(null, PurchaseFailureReason.PaymentDeclined);
