@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
+        const float FieldOfView = 60f;
 
         public static Camera main
         {
@@ -21,7 +21,7 @@ namespace UnityEngine
             }
         }
 
-        float Focal { get { return 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
+        float Focal { get { return 1f / (float)Math.Tan(FieldOfView * Mathf.Deg2Rad / 2); } }
         float Aspect { get { return (float)Screen.width / Screen.height; } }
 
         public Vector3 WorldToViewportPoint(Vector3 p)

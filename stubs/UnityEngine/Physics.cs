@@ -29,15 +29,13 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center = Vector3.zero;
 
         internal override void Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 s = transform.lossyScale;
             Vector3 half = new Vector3(Math.Abs(s.x * size.x), Math.Abs(s.y * size.y), Math.Abs(s.z * size.z)) / 2;
-            Vector3 c = transform.position + Vector3.Scale(s, center);
-            min = c - half;
-            max = c + half;
+            min = transform.position - half;
+            max = transform.position + half;
         }
     }
 
