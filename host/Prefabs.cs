@@ -91,6 +91,8 @@ public static class Prefabs
         for (int i = 0; i < characters.Length; i++)
         {
             characters[i] = Build.Object(CharacterNames[i], Root, Vector3.zero);
+            // Posed as the game's models are, lying back on x.
+            characters[i].transform.rotation = Quaternion.Euler(-90f, 90f, 0f);
             Build.Object(prefix + "Model", characters[i].transform, Vector3.zero);
         }
         return characters;

@@ -57,7 +57,7 @@ public class Bot : MonoBehaviour{
         if(Input.GetKeyDown(KeyCode.Space) && _isInMud && _mud!=null){
             if(_canJumpOut){
                 _move=_mud.transform.position+_nextMove;
-                GameManager.current.OnCubeDestroy(5, _mud.transform.position);
+                GameManager.current.OnCubeDestroy(4, _mud.transform.position);
                 Destroy(_mud.gameObject);
                 _mud=null;
                 _isInMud=false;
@@ -157,7 +157,7 @@ public class Bot : MonoBehaviour{
             velocity.y=jump;
             // Each speed tile adds 0.5 to timeScale until something resets it.
             Time.timeScale+=.5f;
-            GameManager.current.OnCubeDestroy(4, other.transform.position);
+            GameManager.current.OnCubeDestroy(5, other.transform.position);
             Destroy(other.gameObject);
         }
         if(other.gameObject.tag=="Rock"){

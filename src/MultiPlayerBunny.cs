@@ -213,6 +213,8 @@ public class MultiPlayerBunny : MonoBehaviour {
         }
         
         _nextMove = _to;
+        // Marks the hop as received, so that a landing takes it even when its target is the origin.
+        this.dropJump = true;
 	}
 
 	void FixedUpdate() {
@@ -415,12 +417,13 @@ public class MultiPlayerBunny : MonoBehaviour {
 		if(_object.tag == "Rock") {
 			// Unlike land, a rock does not hop on the idle timeout; it is swapped for a new block
 			// at the same spot.
-			if(_nextMove != Vector3.zero) {
+			if(_nextMove != Vector3.zero || (!IsMe && this.dropJump)) {
 
 				if(IsMe) {
 					_move = _transform.position + _nextMove;
 				} else {
 					_move = _nextMove;
+					this.dropJump = false;
 				}
 
 				velocity.y = jump;
@@ -433,11 +436,12 @@ public class MultiPlayerBunny : MonoBehaviour {
 		}
 
 		if(_object.tag == "Spring") {
-			if(_nextMove != Vector3.zero) {
+			if(_nextMove != Vector3.zero || (!IsMe && this.dropJump)) {
 				if(IsMe) {
 					_move = _transform.position + _nextMove * 2;
 				} else {
 					_move = _nextMove;
+					this.dropJump = false;
 				}
 
 				velocity.y = SpringJump;

@@ -78,7 +78,7 @@ public class OtherPlayer : MonoBehaviour {
             {
                 // Breaking out aims one block past the mud in the queued direction.
                 _move = _mud.transform.position + _nextMove;
-                GameManager.current.OnCubeDestroy(5, _mud.transform.position);
+                GameManager.current.OnCubeDestroy(4, _mud.transform.position);
                 Destroy(_mud.gameObject);
                 _mud = null;
                 _isInMud = false;
@@ -194,7 +194,7 @@ public class OtherPlayer : MonoBehaviour {
             // Every Speed block raises the global time scale by 0.5 with no upper bound, speeding
             // both characters.
             Time.timeScale += 0.5f;
-            GameManager.current.OnCubeDestroy(4, other.transform.position);
+            GameManager.current.OnCubeDestroy(5, other.transform.position);
             Destroy(other.gameObject);
         }
         if (other.gameObject.tag == "Rock")

@@ -74,7 +74,7 @@ public class Player : MonoBehaviour {
             {
                 // Breaking out aims one block past the mud.
                 _move = _mud.transform.position + _nextMove;
-                GameManager.current.OnCubeDestroy(5, _mud.transform.position);
+                GameManager.current.OnCubeDestroy(4, _mud.transform.position);
                 Destroy(_mud.gameObject);
                 _mud = null;
                 _isInMud = false;
@@ -189,7 +189,7 @@ public class Player : MonoBehaviour {
             velocity.y = jump;
             // Time scale grows by 0.5 per Speed block with no cap and affects the whole game.
             Time.timeScale += 0.5f;
-            GameManager.current.OnCubeDestroy(4, other.transform.position);
+            GameManager.current.OnCubeDestroy(5, other.transform.position);
             Destroy(other.gameObject);
         }
         if (other.gameObject.tag == "Rock")

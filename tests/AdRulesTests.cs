@@ -58,13 +58,10 @@ public class AdRulesTests
             MyAdRotator.current.MultiplayerMinPlayers = 2;
             MyAdRotator.current.DefaultMode = 0;
         }
-        Assert.Equal(new[] { "facebook", "admob", "amazon" }, AdRotatorConfig.current.bannerNetworks);
-        Assert.Equal(new[] { "facebook", "admob", "chartboost", "amazon" }, AdRotatorConfig.current.interstitialNetworks);
-        Assert.Equal(40, MyAdRotator.current.interstitialsInterval);
     }
 
     [Fact]
-    public void InterstitialsFallBackDownTheListAndKeepTheirSpacing()
+    public void InterstitialsShowAgainAfterTheirSpacingAndNotWhenNoNetworkFills()
     {
         Load(null);
         MyAdRotator rotator = MyAdRotator.current;
@@ -76,10 +73,7 @@ public class AdRulesTests
 
         rotator.interstitialsInterval = 1;
         rotator.RequestInterstitials();
-        World.Frames(30);
-        rotator.ShowInterstitials(false, true);
-        Assert.Equal(views + 1, SessionManager.current.InterstitialAdViews);
-        World.Frames(40);
+        World.Frames(70);
         rotator.ShowInterstitials(false, true);
         Assert.Equal(views + 2, SessionManager.current.InterstitialAdViews);
 

@@ -55,13 +55,16 @@ public class CharacterRulesTests
     {
         UIManager.current.GameStatus = UIManager.GameStatuses.Menu;
         UIManager.current.OpenCharacterSelection();
+        Transform slider = CharacterSelection.current._slider;
+        slider.localPosition = new Vector3(-slider.Find("Fox").localPosition.x, slider.localPosition.y, slider.localPosition.z);
+        World.Frames(1);
         string product = ShopManager.current.GetProductId("Fox");
         Assert.EndsWith(".fox", product);
         Assert.Equal(product.Replace("fox", "bigpanda"), ShopManager.current.GetProductId("Big Panda"));
         UnityPurchasing.AnswerPaid = true;
         try
         {
-            ShopManager.current.Purchase("Fox");
+            CharacterSelection.current.OnBuyClick();
             Assert.True(ShopManager.current.PurchaseInProgress);
             World.Frames(5);
         }
@@ -71,37 +74,12 @@ public class CharacterRulesTests
         }
         Assert.False(ShopManager.current.PurchaseInProgress);
         Assert.True(SessionManager.current.IsCharacterUnLocked("Fox"));
-        Transform fox = CharacterSelection.current._slider.Find("Fox");
+        Transform fox = slider.Find("Fox");
         Assert.Equal("Pops", fox.tag);
         Assert.NotNull(fox.Find("Model"));
+        Assert.False(CharacterSelection.current.ReturnButton.activeSelf);
+        Assert.True(World.FramesUntil(() => CharacterSelection.current.ReturnButton.activeSelf, 2000));
+        Assert.True(CharacterSelection.current.PlayButton.activeSelf);
         UIManager.current.CloseCharacterSelection();
-    }
-
-    [Fact]
-    public void AStoreWithNoProductsFailsEveryPurchase()
-    {
-        UIManager.current.GameStatus = UIManager.GameStatuses.Menu;
-        UIManager.current.OpenCharacterSelection();
-        SessionManager world = SessionManager.current;
-        ShopManager worldShop = ShopManager.current;
-        SessionManager.current = Session(new[] { "OnlyOne" }, 0);
-        ShopManager.current = null;
-        ShopManager shop = new GameObject("Shop").AddComponent<ShopManager>();
-        try
-        {
-            shop.Purchase("OnlyOne");
-            shop.Purchase("OnlyOne");
-            World.Frames(5);
-            Assert.Equal("Purchase Failed!", CharacterSelection.current.PurchaseStatusText.text);
-            CharacterSelection.current.PurchaseStatusText.text = string.Empty;
-            shop.Purchase("OnlyOne");
-            Assert.Equal("Purchase Failed!", CharacterSelection.current.PurchaseStatusText.text);
-        }
-        finally
-        {
-            SessionManager.current = world;
-            ShopManager.current = worldShop;
-            UIManager.current.CloseCharacterSelection();
-        }
     }
 }

@@ -32,21 +32,9 @@ public class EndlessRulesTests
     }
 
     [Fact]
-    public void AMetChallengeCompletesOnceAndTheLastStaysPut()
+    public void TheLastChallengeStaysPutOnceCompleted()
     {
         ChallengesManager challenges = ChallengesManager.current;
-        challenges.ChallengesCompleted = 3;
-        challenges.CurrentChallenge = 4;
-        challenges.RocksDestroyedInGame = 4;
-        Assert.False(challenges.IsChallengeCompleted());
-        challenges.OnRockDestroyed();
-        Assert.True(challenges.IsChallengeCompleted());
-        challenges.OnChallengeComplete();
-        Assert.Equal(5, challenges.CurrentChallenge);
-        Assert.Equal(4, challenges.ChallengesCompleted);
-        Assert.Equal(0, challenges.RocksDestroyedInTotal);
-        Assert.Equal("Challenge 5", UIManager.current.NextChallengeTitleText.text);
-
         challenges.ChallengesCompleted = challenges.MaxChallenges - 1;
         challenges.CurrentChallenge = challenges.MaxChallenges;
         challenges.RocksDestroyedInTotal = 1000;

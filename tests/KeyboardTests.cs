@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using Xunit;
 
@@ -16,10 +17,13 @@ public class KeyboardTests
         for (int i = 0; i < 16; i++) space.Append("key Space\nwait 0.1\n");
         GameRun free = GameRun.Start(space + "wait 6\n", null, "Keyboard");
         Assert.Equal("", free.Error);
-        Assert.True(free.InOrder("scene Keyboard", "sound BrickPopSound", "sound RockCrashSound", "sound SpeedSound", "sound FireDeathSound", "scene Menu"), free.Out);
+        Assert.True(free.InOrder("scene Keyboard", "sound BrickPopSound", "sound RockCrashSound", "sound FireDeathSound", "scene Menu"), free.Out);
         Assert.Equal(3, Count(free, "sound RockCrashSound"));
-        Assert.Equal(3, Count(free, "sound SpeedSound"));
         Assert.Equal(3, Count(free, "sound FireDeathSound"));
+        // Each leaves its rock on the land put in its place, then pops the mud it breaks out of, the speed block and the last land.
+        List<string> sounds = free.Lines.FindAll(l => l.StartsWith("sound "));
+        string pop = "sound BrickPopSound", speed = "sound SpeedSound";
+        Assert.Equal(new[] { pop, pop, pop, speed, speed, speed, pop, pop, pop }, sounds.GetRange(sounds.LastIndexOf("sound RockCrashSound") + 1, 9));
 
         // D turns OtherPlayer off its row onto the floor; the menu loads a second later.
         GameRun turned = GameRun.Start("wait 1\nkey D\nwait 4\n", null, "Keyboard");
@@ -27,10 +31,10 @@ public class KeyboardTests
         Assert.True(turned.InOrder("sound ButtonTapSound", "scene Menu"), turned.Out);
         Assert.Equal(1, Count(turned, "sound ButtonTapSound"));
 
-        // The arrows turn Player and Bot together.
+        // The arrows turn Player and Bot together; they reach the floor two frames apart, and the first loads the menu.
         GameRun arrows = GameRun.Start("wait 1\nkey LeftArrow\nwait 4\n", null, "Keyboard");
         Assert.Equal(1, Count(arrows, "sound RockCrashSound"));
-        Assert.Equal(2, Count(arrows, "sound ButtonTapSound"));
+        Assert.Equal(1, Count(arrows, "sound ButtonTapSound"));
         Assert.Contains("scene Menu", arrows.Lines);
     }
 }

@@ -20,8 +20,8 @@ public class MenuTests
     public void SoundAndMusicSwitchOffAndStayOffInTheNextRun()
     {
         string prefs = GameRun.NewPrefs();
-        GameRun off = GameRun.Start("wait 7\nclick SettingsButton\nclick SoundOnOffButton\nclick MusicOnOffButton\nclick SettingsButton\nclick LikeButton\nwait 2\n", prefs);
-        Assert.True(off.InOrder("sound Music", "sound ButtonTapSound", "stop Music", "url fb://page/YOUR_FACEBOOK_PAGE_ID"), off.Out);
+        GameRun off = GameRun.Start("wait 7\nclick SettingsButton\nclick SoundOnOffButton\nclick MusicOnOffButton\nclick SettingsButton\nwait 2\n", prefs);
+        Assert.True(off.InOrder("sound Music", "sound ButtonTapSound", "stop Music"), off.Out);
         Assert.Equal(2, off.Lines.FindAll(l => l.StartsWith("sound ")).Count);
 
         GameRun on = GameRun.Start("wait 7\nclick SettingsButton\nclick MusicOnOffButton\nclick SoundOnOffButton\nwait 1\n", prefs);

@@ -21,14 +21,16 @@ public class MultiplayerRulesTests
     public void TheGameTradesCharactersAndArenasMovesOnlyTheJumpersBunnyAndCountsTheDeadForItsPlace()
     {
         World.Menu();
+        string setting = Environment.GetEnvironmentVariable("GAME_ROOM_SERVER");
         using (RoomServerRun server = new RoomServerRun())
+        try
         {
             Environment.SetEnvironmentVariable("GAME_ROOM_SERVER", server.Address);
             Engine.BuildScene("MultiPlayer", true);
             Multiplayer multiplayer = Multiplayer.current;
             Assert.True(World.FramesUntil(() => multiplayer.DialogueText.text == "Connecting..."));
             System.Threading.Thread.Sleep(300);
-            RoomServerTests.Client a = new RoomServerTests.Client(server), b = new RoomServerTests.Client(server);
+            RoomServerRun.Client a = new RoomServerRun.Client(server), b = new RoomServerRun.Client(server);
             a.Send("JOIN 2 3");
             b.Send("JOIN 2 3");
             Assert.Equal("ROOM p2 p1,p2,p3", a.Read());
@@ -62,7 +64,15 @@ public class MultiplayerRulesTests
             multiplayer.OnDeathEnter(Vector3.zero, true);
             Assert.True(World.FramesUntil(() => multiplayer.ResultPlace.text != string.Empty, 120));
             Assert.Equal("2nd place", multiplayer.ResultPlace.text);
+
+            // A received hop whose target is the arena's corner, at the origin, is taken too; copies glide 2 units a second.
+            a.Send("ALL " + Message(65, 2, 0, 0, 1, 0, 0, 0));
+            Assert.True(World.FramesUntil(() => Bunny("p2").transform.position.x < 0.01f && Bunny("p2").transform.position.z < 0.01f, 400));
             Leaderboards.current.LeaveRoom();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_ROOM_SERVER", setting);
         }
     }
 }

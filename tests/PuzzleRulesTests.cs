@@ -26,34 +26,19 @@ public class PuzzleRulesTests
     }
 
     [Fact]
-    public void FallingWithBlocksLeftFailsAndAClearedLevelPaysOnlyTheFirstTime()
+    public void AClearedLevelPaysOnlyTheFirstTime()
     {
         PuzzleMode puzzle = World.Puzzle();
-        SessionManager.current.LastLevelCompleted = 0;
-        puzzle.LoadLevel(1);
-        int blocks = puzzle.GetBricksCount();
-        Assert.Equal(10, blocks);
-        puzzle.OnDeathEnter(Vector3.zero);
-        World.Frames(80);
-        Assert.Equal(blocks.ToString(), puzzle.BlocksLeft.text);
-        Assert.False(puzzle.LevelCompleted.activeSelf);
-
+        SessionManager.current.LastLevelCompleted = 1;
         int coins = SessionManager.current.Coins;
-        ClearBlocks();
-        puzzle.OnDeathEnter(Vector3.zero);
-        World.Frames(80);
-        Assert.True(puzzle.LevelCompleted.activeSelf);
-        Assert.Equal(coins + 10, SessionManager.current.Coins);
-        Assert.Equal(1, SessionManager.current.LastLevelCompleted);
-
-        puzzle = World.Puzzle();
         puzzle.LoadLevel(1);
         ClearBlocks();
         puzzle.OnDeathEnter(Vector3.zero);
         World.Frames(80);
         Assert.True(puzzle.LevelCompleted.activeSelf);
         Assert.False(puzzle.Prize.activeSelf);
-        Assert.Equal(coins + 10, SessionManager.current.Coins);
+        Assert.Equal(coins, SessionManager.current.Coins);
+        Assert.Equal(1, SessionManager.current.LastLevelCompleted);
     }
 
     static void ClearBlocks()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 
@@ -36,6 +37,28 @@ public sealed class RoomServerRun : IDisposable
     }
 
     public Dictionary<string, string> Setting { get { return new Dictionary<string, string> { { "GAME_ROOM_SERVER", Address } }; } }
+
+    /// <summary>
+    /// A plain connection to the server, speaking its line protocol for a game that is not run.
+    /// </summary>
+    public sealed class Client
+    {
+        readonly TcpClient _tcp;
+        readonly StreamReader _reader;
+        readonly StreamWriter _writer;
+
+        public Client(RoomServerRun server)
+        {
+            string[] parts = server.Address.Split(':');
+            _tcp = new TcpClient(parts[0], int.Parse(parts[1]));
+            _tcp.ReceiveTimeout = 5000;
+            _reader = new StreamReader(_tcp.GetStream());
+            _writer = new StreamWriter(_tcp.GetStream()) { AutoFlush = true };
+        }
+
+        public void Send(string line) { _writer.WriteLine(line); }
+        public string Read() { return _reader.ReadLine(); }
+    }
 
     public void Dispose()
     {

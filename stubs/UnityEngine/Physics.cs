@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics, plain: axis-aligned box colliders, contact and trigger messages after
-// each fixed step, and raycasts against the boxes. Rigidbody moves nothing by itself.
+// each fixed step, and raycasts against the boxes. Rigidbody moves nothing by itself, but a
+// non-kinematic body that ends a step inside a solid collider of no such body is moved out of it.
 using System;
 using System.Collections.Generic;
 
@@ -90,6 +91,19 @@ namespace UnityEngine
             return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z;
         }
 
+        // The shortest move that takes a out of b; a tie goes to up, as for a landing.
+        static Vector3 Exit(Collider a, Collider b)
+        {
+            Vector3 amin, amax, bmin, bmax;
+            a.Bounds(out amin, out amax);
+            b.Bounds(out bmin, out bmax);
+            float[] ways = { bmax.y - amin.y, bmin.y - amax.y, bmax.x - amin.x, bmin.x - amax.x, bmax.z - amin.z, bmin.z - amax.z };
+            int best = 0;
+            for (int i = 1; i < ways.Length; i++)
+                if (Math.Abs(ways[i]) < Math.Abs(ways[best])) best = i;
+            return best < 2 ? new Vector3(0f, ways[best], 0f) : best < 4 ? new Vector3(ways[best], 0f, 0f) : new Vector3(0f, 0f, ways[best]);
+        }
+
         internal static void Step()
         {
             List<Collider> colliders = Active();
@@ -104,6 +118,11 @@ namespace UnityEngine
                     bool dynamic = (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
                     if (dynamic && ra != rb && Overlap(a, b)) now.Add(Tuple.Create(a, b));
                 }
+            foreach (Collider a in colliders)
+                if (bodies[a] != null && !bodies[a].isKinematic && !a.isTrigger)
+                    foreach (Collider b in colliders)
+                        if (!b.isTrigger && (bodies[b] == null || bodies[b].isKinematic) && Overlap(a, b))
+                            bodies[a].transform.position += Exit(a, b);
             foreach (Tuple<Collider, Collider> pair in now)
             {
                 bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
