@@ -10,25 +10,20 @@ public class CharacterRulesTests
         World.Menu();
     }
 
-    static SessionManager Session(string[] names, int purchaseOnly)
+    [Fact]
+    public void GiftsComeOnlyFromLockedCharactersThatCanBeWon()
     {
+        // A session of its own, with four characters of which the last is purchase-only.
         SessionManager world = SessionManager.current;
         SessionManager.current = null;
         GameObject go = new GameObject("Session");
         go.SetActive(false);
         SessionManager session = go.AddComponent<SessionManager>();
-        session.CharacterPrefabs = new GameObject[names.Length];
-        for (int i = 0; i < names.Length; i++) session.CharacterPrefabs[i] = new GameObject(names[i]);
-        session.PurchaseOnlyCharacters = new[] { session.CharacterPrefabs[purchaseOnly] };
+        session.CharacterPrefabs = new[] { new GameObject("GiftA"), new GameObject("GiftB"), new GameObject("GiftC"), new GameObject("GiftD") };
+        session.PurchaseOnlyCharacters = new[] { session.CharacterPrefabs[3] };
         go.SetActive(true);
         SessionManager.current = world;
-        return session;
-    }
 
-    [Fact]
-    public void GiftsComeOnlyFromLockedCharactersThatCanBeWon()
-    {
-        SessionManager session = Session(new[] { "GiftA", "GiftB", "GiftC", "GiftD" }, 3);
         Assert.True(session.IsCharacterUnLocked("GiftA"));
         Assert.Equal("GiftA", session.CurrentCharacter);
         session.Coins = 199;

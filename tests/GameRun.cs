@@ -75,8 +75,6 @@ public class GameRun
         return this;
     }
 
-    public bool Has(string line) { return Lines.Contains(line); }
-
     /// <summary>
     /// True when the lines appear in this order.
     /// </summary>

@@ -32,18 +32,14 @@ public class PuzzleRulesTests
         SessionManager.current.LastLevelCompleted = 1;
         int coins = SessionManager.current.Coins;
         puzzle.LoadLevel(1);
-        ClearBlocks();
+        // Every block of the level popped.
+        foreach (GameObject go in Engine.Objects.ToArray())
+            if (go.activeInHierarchy && System.Array.IndexOf(new[] { "Land", "Fire", "Rock", "Spring", "Mud", "Speed", "Coin" }, go.tag) >= 0) go.SetActive(false);
         puzzle.OnDeathEnter(Vector3.zero);
         World.Frames(80);
         Assert.True(puzzle.LevelCompleted.activeSelf);
         Assert.False(puzzle.Prize.activeSelf);
         Assert.Equal(coins, SessionManager.current.Coins);
         Assert.Equal(1, SessionManager.current.LastLevelCompleted);
-    }
-
-    static void ClearBlocks()
-    {
-        foreach (GameObject go in Engine.Objects.ToArray())
-            if (go.activeInHierarchy && System.Array.IndexOf(new[] { "Land", "Fire", "Rock", "Spring", "Mud", "Speed", "Coin" }, go.tag) >= 0) go.SetActive(false);
     }
 }
