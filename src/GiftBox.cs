@@ -79,6 +79,13 @@ public class GiftBox : MonoBehaviour
         PlayButton.SetActive(false);
         AllGiftsUnlocked.SetActive(false);
         _camera.position = _cameraPosition;
+        // Closing the screen during the lid wobble stops _OpenBox before its end, so its end is done
+        // here.
+        if (_isOpening)
+        {
+            _isOpening = false;
+            MusicManager.current.FadeIn();
+        }
     }
 
     void Update()
@@ -154,8 +161,8 @@ public class GiftBox : MonoBehaviour
 
     public void OpenBox()
     {
-        // Stops a second press from starting another animation; cleared only at the end of
-        // _OpenBox.
+        // Stops a second press from starting another animation; cleared at the end of _OpenBox, or
+        // when the screen closes before it.
         if (_isOpening)
             return;
 

@@ -376,9 +376,9 @@ public class MultiPlayerBunny : MonoBehaviour {
 			_allowMove = true;
 
 			if (IsMe) {
-				// Only the local player broadcasts; a spring target is two blocks away, matching
-				// the doubled move below.
-				if (_nextMove != Vector3.zero || this.dropJump) {
+				// Only the local player broadcasts, and an idle hop only from land, the one block
+				// that takes it; a spring target is two blocks away, matching the doubled move below.
+				if (_nextMove != Vector3.zero || (this.dropJump && _object.tag == "Land")) {
 		        	if (_object.tag == "Spring") {
 						SendJump (_nextMove, _transform.position + _nextMove*2);
 		        	} else {
@@ -501,8 +501,6 @@ public class MultiPlayerBunny : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other) {
-		if(!IsMe) return;
-
 		if(other.gameObject.tag == "Mud") {
 			_mud     = null;
 			_isInMud = false;

@@ -44,4 +44,15 @@ public class CharacterTests
         Assert.Equal(won, GameRun.Prefs(prefs, "CurrentCharacter"));
         Assert.Equal("0", GameRun.Prefs(prefs, "Coins"));
     }
+
+    [Fact]
+    public void AGiftBoxClosedAsItsGiftIsNamedOpensAgain()
+    {
+        string prefs = GameRun.NewPrefs("ShowTutorial", "no", "Coins", "400");
+        GameRun run = GameRun.Start("wait 7\nclick SelectCharacterButton\nwait 1\nclick OpenGiftBoxButton\nwait 1\nclick OpenBoxButton\nwait 4.65\nclick CloseGiftBoxButton\nwait 1\nclick OpenGiftBoxButton\nwait 1\nclick OpenBoxButton\nwait 6\n", prefs);
+
+        Assert.Equal("", run.Error);
+        Assert.Equal(2, run.Lines.FindAll(l => l == "sound SpendCoinSound").Count);
+        Assert.Equal("0", GameRun.Prefs(prefs, "Coins"));
+    }
 }

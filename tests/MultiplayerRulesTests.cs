@@ -32,6 +32,7 @@ public class MultiplayerRulesTests
             System.Threading.Thread.Sleep(300);
             RoomServerRun.Client a = new RoomServerRun.Client(server), b = new RoomServerRun.Client(server);
             a.Send("JOIN 2 3");
+            System.Threading.Thread.Sleep(100);
             b.Send("JOIN 2 3");
             Assert.Equal("ROOM p2 p1,p2,p3", a.Read());
             b.Read();
@@ -68,6 +69,13 @@ public class MultiplayerRulesTests
             // A received hop whose target is the arena's corner, at the origin, is taken too; copies glide 2 units a second.
             a.Send("ALL " + Message(65, 2, 0, 0, 1, 0, 0, 0));
             Assert.True(World.FramesUntil(() => Bunny("p2").transform.position.x < 0.01f && Bunny("p2").transform.position.z < 0.01f, 400));
+
+            // p3 hops four blocks down into mud; once through it, its copy falls as fast as any other.
+            Vector3 mud = new Vector3(Mathf.Round(p3.x), 0f, Mathf.Round(p3.z) - 4f);
+            b.Send("ALL " + Message(65, 1, 0, 0, 255, (byte)mud.x, 0, (byte)mud.z));
+            Assert.True(World.FramesUntil(() => Bunny("p3").transform.position.y < -1.5f, 600));
+            World.Frames(60);
+            Assert.True(Bunny("p3").transform.position.y < -6f);
             Leaderboards.current.LeaveRoom();
         }
         finally

@@ -37,6 +37,35 @@ public class MultiplayerTests
     }
 
     [Fact]
+    public void ABunnyLeftOnARockSendsNoHop()
+    {
+        using (RoomServerRun server = new RoomServerRun())
+        {
+            RoomServerRun.Client first = new RoomServerRun.Client(server), second = new RoomServerRun.Client(server);
+            first.Send("JOIN 2 3");
+            System.Threading.Thread.Sleep(100);
+            second.Send("JOIN 2 3");
+            // The game joins third and spawns in arena 4 three blocks above a rock, hops onto it and stays.
+            GameRun game = GameRun.Launch(ToTheArena + "wait 4\nswipe down\nwait 1.5\nswipe down\nwait 1.5\nswipe down\nwait 11\n", null, null, server.Setting);
+            System.Threading.Thread.Sleep(8000);
+            Assert.Equal("ROOM p1 p1,p2,p3", first.Read());
+            first.Send("ALL " + System.Convert.ToBase64String(new byte[] { 73, 4 }));
+            game.Finish();
+            second.Send("ALL AQ==");
+
+            List<string> hops = new List<string>();
+            string line;
+            while ((line = first.Read()) != "FROM p2 AQ==")
+            {
+                byte[] data = line.StartsWith("FROM p3 ") ? System.Convert.FromBase64String(line.Substring(8)) : new byte[0];
+                if (data.Length == 8 && data[0] == 65) hops.Add(data[2] + " " + data[3] + " " + data[4]);
+            }
+            Assert.Equal("", game.Error);
+            Assert.Equal(new[] { "0 0 255", "0 0 255", "0 0 255" }, hops);
+        }
+    }
+
+    [Fact]
     public void WithNoServerTheMatchFailsAndATapRetries()
     {
         string nowhere = RoomServerRun.FreeAddress();
