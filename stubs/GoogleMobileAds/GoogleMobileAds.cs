@@ -79,6 +79,8 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd : FullScreenAd
     {
         public InterstitialAd(string unitId) : base("interstitial") { _unitId = unitId; }
+
+        public void Destroy() { }
     }
 
     public class RewardBasedVideoAd : FullScreenAd

@@ -13,7 +13,7 @@ namespace UnityEngine
         public void AddField(string name, int value) { AddField(name, value.ToString()); }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool _done;
@@ -41,5 +41,7 @@ namespace UnityEngine
                 _done = true;
             });
         }
+
+        public void Dispose() { }
     }
 }

@@ -90,6 +90,7 @@ namespace Elreno.Adrotator {
 				} else {
 					configuration = PlayerPrefs.GetString("adrotator", defaultConfig);
 				}
+				www.Dispose();
 			}
 			
 			//parse configuration & update behavior

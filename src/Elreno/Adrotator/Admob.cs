@@ -97,6 +97,10 @@ namespace Elreno.Adrotator {
 				return;
 			}
 			
+			if (interstitial != null) {
+				interstitial.Destroy();
+			}
+
 			interstitial = new InterstitialAd(AdRotatorAdSettings.Admob_Android_Interstitial_Id);
 		
 			interstitial.OnAdLoaded += OnInterstitialLoaded;

@@ -102,7 +102,7 @@ namespace Elreno.Adrotator {
 		
 		public bool AllowBannerReload() {
 			// Zero means no banner has been shown yet.
-			if (lastBannerTime == 0 || Time.time > lastBannerTime + RefreshInterval) {
+			if (lastBannerTime == 0 || Time.time >= lastBannerTime + RefreshInterval) {
 				return true;
 			}
 			return false;
@@ -113,7 +113,7 @@ namespace Elreno.Adrotator {
 		public void LoadConfiguration () {
 			// InvokeRepeating already fires every reloadConfigSeconds. This check also throttles
 			// direct calls.
-			if (lastConfigLoadedTime == 0 || Time.time > lastConfigLoadedTime + reloadConfigSeconds) {
+			if (lastConfigLoadedTime == 0 || Time.time >= lastConfigLoadedTime + reloadConfigSeconds) {
 				lastConfigLoadedTime = Time.time;
 				AdRotatorConfig.current.LoadConfiguration ();
 			}
