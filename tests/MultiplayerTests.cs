@@ -51,11 +51,13 @@ public class MultiplayerTests
             Assert.Equal("ROOM p1 p1,p2,p3", first.Read());
             first.Send("ALL " + System.Convert.ToBase64String(new byte[] { 73, 4 }));
             game.Finish();
-            second.Send("ALL AQ==");
+            // A message from the second client marks the end of what the game sent.
+            string end = System.Convert.ToBase64String(new byte[] { 1 });
+            second.Send("ALL " + end);
 
             List<string> hops = new List<string>();
             string line;
-            while ((line = first.Read()) != "FROM p2 AQ==")
+            while ((line = first.Read()) != "FROM p2 " + end)
             {
                 byte[] data = line.StartsWith("FROM p3 ") ? System.Convert.FromBase64String(line.Substring(8)) : new byte[0];
                 if (data.Length == 8 && data[0] == 65) hops.Add(data[2] + " " + data[3] + " " + data[4]);
