@@ -311,17 +311,17 @@ public class Multiplayer : MonoBehaviour{
     }
 
     /// <summary>
-    /// Places a pooled brick. Types 7 and 8 are land and rock with a water block on top, and 9
+    /// Places a pooled brick. Types 7 and 8 are land and rock with a coin on top, and 9
     /// becomes plain land. _wasRock and makeSafe are not read here.
     /// </summary>
     public void AddBlock(int _type, Vector3 _pos, bool _wasRock, bool makeSafe){
-        bool _hasWater=false;
+        bool _hasCoin=false;
         if(_type==7){
-            _hasWater=true;
+            _hasCoin=true;
             _type=0;
         }
         if(_type==8){
-            _hasWater=true;
+            _hasCoin=true;
             _type=2;
         }
         if(_type==9){
@@ -367,11 +367,11 @@ public class Multiplayer : MonoBehaviour{
 			_bottomMat.color=_bottomColor;
         }
 
-        if(_hasWater){
-            GameObject _cubeWater=(GameObject)PoolManager.current.GetBrick(6);
-            _cubeWater.SetActive(true);
-		    _cubeWater.transform.parent=_levelsTransform;
-		    _cubeWater.transform.localPosition=_pos+new Vector3(0, 1, 0);
+        if(_hasCoin){
+            GameObject _coin=(GameObject)PoolManager.current.GetBrick(6);
+            _coin.SetActive(true);
+		    _coin.transform.parent=_levelsTransform;
+		    _coin.transform.localPosition=_pos+new Vector3(0, 1, 0);
         }
     }
 
