@@ -11,7 +11,7 @@ public class Bot : MonoBehaviour{
     private Transform _myTransform;
     private Rigidbody _rigidbody;
     
-    private float _sommersolt=0;
+    private float _somersault=0;
 
     private Vector3 velocity=Vector3.zero;
 
@@ -106,11 +106,11 @@ public class Bot : MonoBehaviour{
         _rigidbody.transform.rotation=Quaternion.Lerp(_rigidbody.transform.rotation, Quaternion.Euler(_rotation), Time.deltaTime*15);
 
         // The flip turns 460 degrees per second until 360 is used up, which takes about 0.8 s.
-        if(_sommersolt>0){
-            _sommersolt-=460f*Time.deltaTime;
+        if(_somersault>0){
+            _somersault-=460f*Time.deltaTime;
             _rotation.x-=460f*Time.deltaTime;
         }else{
-            _sommersolt=0;
+            _somersault=0;
             _rotation.x=0;
         }
 
@@ -145,7 +145,7 @@ public class Bot : MonoBehaviour{
             _move=other.transform.position+_nextMove*2;
             velocity.y=SpringJump;
             StartCoroutine(BounceSpring(other.gameObject));
-            _sommersolt=360;
+            _somersault=360;
         }else if(other.gameObject.tag=="Fire"){
             GameManager.current.OnCubeDestroy(1, _myTransform.position);
             GameManager.current.OnDeath(4);

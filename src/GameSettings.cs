@@ -99,13 +99,13 @@ public class GameSettings
 		return to_ret;
 	}
 	
-	public static string GenerateUniqueId(int lenght)
+	public static string GenerateUniqueId(int length)
 	{
 		string s_chars= "123456789abcdefghijklmnopqrstuvwxyz";
 		
 		string unique_id=string.Empty;
 		
-		for(int i=0;i<lenght;i++)
+		for(int i=0;i<length;i++)
 			unique_id+=s_chars.Substring(Random.Range(0,s_chars.Length),1);
 		
 		return unique_id;

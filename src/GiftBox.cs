@@ -26,8 +26,8 @@ public class GiftBox : MonoBehaviour
     public GameObject PopEffectPrefab;
     public GameObject BoxBody;
 
-    private Quaternion _leadDefaultRoation;
-    private Quaternion _handleDefaultRoation;
+    private Quaternion _leadDefaultRotation;
+    private Quaternion _handleDefaultRotation;
     private Transform _myTransform;
     private Transform Character;
     private bool _isBoxOpen = false;
@@ -39,8 +39,8 @@ public class GiftBox : MonoBehaviour
     {
         current = this;
         _myTransform = transform;
-        _handleDefaultRoation = Handle.localRotation;
-        _leadDefaultRoation = Lead.localRotation;
+        _handleDefaultRotation = Handle.localRotation;
+        _leadDefaultRotation = Lead.localRotation;
     }
 
     /// <summary>
@@ -155,8 +155,8 @@ public class GiftBox : MonoBehaviour
         Lead.gameObject.SetActive(true);
         Handle.gameObject.SetActive(true);
         BoxBody.SetActive(true);
-        Handle.localRotation = _handleDefaultRoation;
-        Lead.localRotation = _leadDefaultRoation;
+        Handle.localRotation = _handleDefaultRotation;
+        Lead.localRotation = _leadDefaultRotation;
     }
 
     public void OpenBox()

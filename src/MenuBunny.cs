@@ -25,7 +25,7 @@ public class MenuBunny : MonoBehaviour {
 	private Vector3 _nextMove = new Vector3(0f,0f,0f);
 
 	private Transform _myTransform;
-	private float _sommersolt;
+	private float _somersault;
 
 	private Rigidbody _rigidbody;
 	private Vector3 _move = Vector3.zero;
@@ -218,7 +218,7 @@ public class MenuBunny : MonoBehaviour {
 
 			// Movement is halved during a somersault so the longer spring hop keeps pace with the
 			// longer airtime.
-			if(_sommersolt > 0f) moveMultiplier = 0.5f;
+			if(_somersault > 0f) moveMultiplier = 0.5f;
 
 			// Each axis steps toward _move at a speed of _distance per second, then clamps so it
 			// never overshoots the target.
@@ -270,13 +270,13 @@ public class MenuBunny : MonoBehaviour {
 		// Rotation eases toward _rotation instead of snapping to it.
 		_rigidbody.transform.rotation = Quaternion.Lerp(_rigidbody.transform.rotation, Quaternion.Euler(_rotation), Time.deltaTime*15f);
 
-		// _sommersolt counts down 360 degrees at 460 degrees per second, so a flip lasts about
+		// _somersault counts down 360 degrees at 460 degrees per second, so a flip lasts about
 		// 0.78 s.
-		if(_sommersolt > 0){
-			_sommersolt -= 460f * Time.deltaTime;
+		if(_somersault > 0){
+			_somersault -= 460f * Time.deltaTime;
 			_rotation.x -= 460f * Time.deltaTime;
 		}else{ 
-			_sommersolt = 0f;
+			_somersault = 0f;
 			_rotation.x = 0f;
 		}
 
@@ -438,14 +438,14 @@ public class MenuBunny : MonoBehaviour {
 		// Navigation Spring
 		if (other.gameObject.tag == "Navigation Spring"){
 			if(theHit.name == "Up"){
-				_sommersolt = 360f;
+				_somersault = 360f;
 				velocity.y = SpringJump;
 				_rotation.y = 180f;
 				_move.z += 2f;
 			}
 			
 			if(theHit.name == "Down"){
-				_sommersolt = 360f;
+				_somersault = 360f;
 				velocity.y = SpringJump;
 				_rotation.y = 0f;
 				_move.z -= 2f;
@@ -468,7 +468,7 @@ public class MenuBunny : MonoBehaviour {
                 velocity.y = SpringJump;
 				_nextMove= Vector3.zero;
 				UIManager.current.AddScore (1);
-				_sommersolt = 360f;
+				_somersault = 360f;
 
 				IsLanded = false;
 				return;
@@ -534,7 +534,7 @@ public class MenuBunny : MonoBehaviour {
 				StartCoroutine(BounceSpring(other.gameObject));
                 ChallengesManager.current.OnSomersault();
 
-                _sommersolt = 360f;
+                _somersault = 360f;
 				SoundManager.current.PlaySpringSound();
 				_nextMove= Vector3.zero;
 				UIManager.current.AddScore (1);

@@ -16,7 +16,7 @@ public class MultiPlayerBunny : MonoBehaviour {
 	private float _cameraLastYPosition;
 	private Transform _myTransform;
 	private bool freezeGravity;
-	private float _sommersolt = 0;
+	private float _somersault = 0;
 
 	private Rigidbody _rigidbody;
 
@@ -182,14 +182,14 @@ public class MultiPlayerBunny : MonoBehaviour {
 	/// and target coordinates each truncated to a byte, so negative or fractional positions do not
 	/// survive the cast intact.
 	/// </summary>
-	public void SendJump(Vector3 __next, Vector3 _to) {
+	public void SendJump(Vector3 _next, Vector3 _to) {
 	    _messageCounter++;
 		byte[] _data   = new byte[8];
 		_data[0]       = (int)'A';
 		_data[1]       = (byte)_messageCounter;
-		_data[2]  	   = (byte)__next.x;
-		_data[3]  	   = (byte)__next.y;
-		_data[4]       = (byte)__next.z;
+		_data[2]  	   = (byte)_next.x;
+		_data[3]  	   = (byte)_next.y;
+		_data[4]       = (byte)_next.z;
 		_data[5]       = (byte)_to.x;
 		_data[6]       = (byte)_to.y;
 		_data[7]       = (byte)_to.z;
@@ -246,7 +246,7 @@ public class MultiPlayerBunny : MonoBehaviour {
 
 			float speed = 1;
 
-			if(_sommersolt > 0) {
+			if(_somersault > 0) {
 				speed = 0.5f;
 			}
 
@@ -297,11 +297,11 @@ public class MultiPlayerBunny : MonoBehaviour {
 		_rigidbody.transform.rotation      = Quaternion.Lerp(_rigidbody.transform.rotation,Quaternion.Euler(_rotation),Time.deltaTime * 15);
 
 		// A spring somersault spins 360 degrees at 460 per second, taking about 0.78 seconds.
-		if(_sommersolt > 0) {
-			_sommersolt -= 460 * Time.deltaTime;
+		if(_somersault > 0) {
+			_somersault -= 460 * Time.deltaTime;
 			_rotation.x -= 460 * Time.deltaTime;
 		} else {
-			_sommersolt = 0;
+			_somersault = 0;
 			_rotation.x = 0;
 		}
 
@@ -447,7 +447,7 @@ public class MultiPlayerBunny : MonoBehaviour {
 				velocity.y = SpringJump;
 				StartCoroutine(BounceSpring(other.gameObject));
 
-				_sommersolt = 360;
+				_somersault = 360;
 
 				SoundManager.current.PlaySpringSound();
 				_nextMove = Vector3.zero;

@@ -57,7 +57,7 @@ public class Multiplayer : MonoBehaviour{
     public GameObject[] Crowns;
     public GameObject Crown;
 
-    Vector3 _cameraoffset=Vector3.zero;
+    Vector3 _cameraOffset=Vector3.zero;
     List<MultiPlayerBunny> players = new List<MultiPlayerBunny>();
     List<MultiplayerUser> users = new List<MultiplayerUser>();
 
@@ -78,7 +78,7 @@ public class Multiplayer : MonoBehaviour{
 
         // The camera's start position is kept as an offset. Later placements add a world point to
         // it, or subtract it to get the point the camera follows.
-        _cameraoffset=GameCamera.position;
+        _cameraOffset=GameCamera.position;
     }
 
     void Start(){
@@ -186,7 +186,7 @@ public class Multiplayer : MonoBehaviour{
         users = new List<MultiplayerUser>();
 
 		int _width=13;
-		int _lenght=13;
+		int _length=13;
 		_arenaLevel=0;
 
         string _myId=Leaderboards.current.GetSelfPlayerId();
@@ -236,7 +236,7 @@ public class Multiplayer : MonoBehaviour{
 
         List<Vector3> _positions=new List<Vector3>();
 		int[,] level=MultiPlayerLevels.GetLevel(_arenaLevel);
-		for(int j=0; j<_lenght; j++){
+		for(int j=0; j<_length; j++){
 			for(int i=0; i<_width; i++){
 				// The grid is indexed as [x,z]. -1 means an empty cell, and 9 means a land tile
 				// that is also a spawn point.
@@ -290,7 +290,7 @@ public class Multiplayer : MonoBehaviour{
                 // The local player always uses its own current character, not the networked one.
                 Popsey=SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter);
                 bunny.SelfIndicator.SetActive(true);
-                GameCamera.position=_cameraoffset+new Vector3(_pos.x, _pos.y, _pos.z);
+                GameCamera.position=_cameraOffset+new Vector3(_pos.x, _pos.y, _pos.z);
             }else{
                 // Only remote characters go into players. Finishing place is counted from this
                 // list.
@@ -427,7 +427,7 @@ public class Multiplayer : MonoBehaviour{
             }
             SoundManager.current.PlayScoreSound(false);
             Crowns[0].SetActive(true);
-            Instantiate(FireworksEffect, GameCamera.transform.position-_cameraoffset+new Vector3(0, -4, 0), Quaternion.identity);
+            Instantiate(FireworksEffect, GameCamera.transform.position-_cameraOffset+new Vector3(0, -4, 0), Quaternion.identity);
             SoundManager.current.PlayFireworksSound();
             SessionManager.current.TotalCrowns+=3;
         }else if(place==2){
@@ -445,7 +445,7 @@ public class Multiplayer : MonoBehaviour{
 		SessionManager.current.MultiplayerGamePlays+=1;
         
         // Moves the crown by the camera's follow point, relative to where the crown was.
-        this.Crown.transform.position+=GameCamera.transform.position-_cameraoffset;
+        this.Crown.transform.position+=GameCamera.transform.position-_cameraOffset;
         this.Crown.SetActive(true);
         Leaderboards.current.SubmitLeaderBoardScore(SessionManager.current.TotalCrowns, false);
 

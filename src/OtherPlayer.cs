@@ -31,7 +31,7 @@ public class OtherPlayer : MonoBehaviour {
     /// Degrees of forward flip still to play; 360 after a spring, decremented at 460 per second, so
     /// about 0.78 s.
     /// </summary>
-    private float _sommersolt;
+    private float _somersault;
     /// <summary>
     /// Distance to the target measured at landing; the glide speed is 0.8 of it per second, so a
     /// distance of 1 is covered in 1.25 s.
@@ -129,15 +129,15 @@ public class OtherPlayer : MonoBehaviour {
         _rigidbody.transform.position = endPos;
         // Lerp factor 15 per second makes the turn ease in rather than snap.
         _rigidbody.transform.rotation = Quaternion.Lerp(_rigidbody.transform.rotation,  Quaternion.Euler(_rotation), Time.deltaTime * 15);
-        if (_sommersolt > 0)
+        if (_somersault > 0)
         {
-            _sommersolt -= 460 * Time.deltaTime;
+            _somersault -= 460 * Time.deltaTime;
             _rotation.x -= 460 * Time.deltaTime;
         }
         else
         {
             // Reset keeps a leftover negative angle from tilting the next flip.
-            _sommersolt = 0;
+            _somersault = 0;
             _rotation.x = 0;
         }
 
@@ -178,7 +178,7 @@ public class OtherPlayer : MonoBehaviour {
             _move = other.transform.position + (_nextMove *2);
             velocity.y = SpringJump;
             StartCoroutine(BounceSpring(other.gameObject));
-            _sommersolt = 360;
+            _somersault = 360;
         }
         else if (other.gameObject.tag == "Fire")
         {

@@ -27,7 +27,7 @@ public class Player : MonoBehaviour {
     /// <summary>
     /// Degrees of flip left after a spring; at 460 per second a 360 flip takes about 0.78 s.
     /// </summary>
-    private float _sommersolt;
+    private float _somersault;
     /// <summary>
     /// Landing distance to the target; glide speed is 0.8 of it per second, so any landing reaches
     /// its target in 1.25 s.
@@ -127,15 +127,15 @@ public class Player : MonoBehaviour {
 
         _rigidbody.transform.position = endPos;
         _rigidbody.transform.rotation = Quaternion.Lerp(_rigidbody.transform.rotation,  Quaternion.Euler(_rotation), Time.deltaTime * 15);
-        if (_sommersolt > 0)
+        if (_somersault > 0)
         {
-            _sommersolt -= 460 * Time.deltaTime;
+            _somersault -= 460 * Time.deltaTime;
             _rotation.x -= 460 * Time.deltaTime;
         }
         else
         {
             // Reset stops a leftover negative angle carrying into the next flip.
-            _sommersolt = 0;
+            _somersault = 0;
             _rotation.x = 0;
         }
 
@@ -175,7 +175,7 @@ public class Player : MonoBehaviour {
             _move = _other.transform.position + (_nextMove *2);
             velocity.y = SpringJump;
             StartCoroutine(BounceSpring(other.gameObject));
-            _sommersolt = 360;
+            _somersault = 360;
         }
         else if (other.gameObject.tag == "Fire")
         {

@@ -13,7 +13,7 @@ public class PuzzlePlayer : MonoBehaviour
     public Transform[] Clouds;
 
     Transform _myTransform;
-    float _sommersolt;
+    float _somersault;
     Rigidbody _rigidbody;
     float _distance;
     int bounces;
@@ -162,7 +162,7 @@ public class PuzzlePlayer : MonoBehaviour
         if (_allowMove)
         {
             float velocityMultiply = 1;
-            if (_sommersolt > 0)
+            if (_somersault > 0)
             {
                 velocityMultiply = 0.5f;
             }
@@ -220,14 +220,14 @@ public class PuzzlePlayer : MonoBehaviour
         _rigidbody.transform.rotation = Quaternion.Lerp(_rigidbody.transform.rotation, Quaternion.Euler(_rotation), Time.deltaTime * 15);
 
         //movement
-        if (_sommersolt > 0)
+        if (_somersault > 0)
         {
-            _sommersolt -= 460f * Time.deltaTime;
+            _somersault -= 460f * Time.deltaTime;
             _rotation.x -= 460f * Time.deltaTime;
         }
         else
         {
-            _sommersolt = 0;
+            _somersault = 0;
             _rotation.x = 0;
         }
 
@@ -330,7 +330,7 @@ public class PuzzlePlayer : MonoBehaviour
                 hit.SetActive(false);
                 velocity.y = SpringJump;
                 _nextMove = Vector3.zero;
-                _sommersolt = 360f;
+                _somersault = 360f;
 
                 IsLanded = false;
                 return;
@@ -400,7 +400,7 @@ public class PuzzlePlayer : MonoBehaviour
 
                 velocity.y = SpringJump;
                 StartCoroutine(BounceSpring(other.gameObject));
-                _sommersolt = 360f;
+                _somersault = 360f;
                 SoundManager.current.PlaySpringSound();
                 _nextMove = Vector3.zero;
                 IsLanded = false;

@@ -68,7 +68,7 @@ public class UIManager : MonoBehaviour
     public GameObject PuzzleMode;
 
     public GameObject SinglePlayerCharacter;
-    private GameObject _singePlayerCharacterRef = null;
+    private GameObject _singlePlayerCharacterRef = null;
 
     public GameObject MultiPlayerCharacter;
     private GameObject _multiPlayerCharacterRef = null;
@@ -761,16 +761,16 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void UpdateSelectedCharacter()
     {
-        if (_singePlayerCharacterRef != null)
+        if (_singlePlayerCharacterRef != null)
         {
-            Destroy(_singePlayerCharacterRef);
+            Destroy(_singlePlayerCharacterRef);
         }
 
-        _singePlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter)) as GameObject;
-        _singePlayerCharacterRef.transform.parent = SinglePlayerCharacter.transform;
-        _singePlayerCharacterRef.transform.localPosition = new Vector3(0f, 0f, 0f);
-        _singePlayerCharacterRef.transform.localScale = new Vector3(1f, 1f, 1f);
-        _singePlayerCharacterRef.transform.localRotation = Quaternion.Euler(new Vector3(-90f, 90f, 0f));
+        _singlePlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter)) as GameObject;
+        _singlePlayerCharacterRef.transform.parent = SinglePlayerCharacter.transform;
+        _singlePlayerCharacterRef.transform.localPosition = new Vector3(0f, 0f, 0f);
+        _singlePlayerCharacterRef.transform.localScale = new Vector3(1f, 1f, 1f);
+        _singlePlayerCharacterRef.transform.localRotation = Quaternion.Euler(new Vector3(-90f, 90f, 0f));
 
         if (_multiPlayerCharacterRef != null)
         {
@@ -871,9 +871,9 @@ public class UIManager : MonoBehaviour
             SoundManager.current.PlayChallengeCompleteSound();
             yield return new WaitForSeconds(0.5f);
 
-            RectTransform _rectMedla = ChallengeMedal.GetComponent<RectTransform>();
+            RectTransform _rectMedal = ChallengeMedal.GetComponent<RectTransform>();
             Image _medal = ChallengeMedal.GetComponent<Image>();
-            _rectMedla.transform.localScale = new Vector3(2f, 2f, 2f);
+            _rectMedal.transform.localScale = new Vector3(2f, 2f, 2f);
             _medal.color = new Color(1f, 1f, 1f, 0.1f);
             ChallengeMedal.SetActive(true);
 
@@ -886,7 +886,7 @@ public class UIManager : MonoBehaviour
             for (int i = 0; i < 10; i++)
             {
                 _medal.color = new Color(1f, 1f, 1f, 0.1f * i);
-                _rectMedla.transform.localScale = new Vector3(2f - (i / 10f), 2f - (i / 10f), 2f - (i / 10f));
+                _rectMedal.transform.localScale = new Vector3(2f - (i / 10f), 2f - (i / 10f), 2f - (i / 10f));
                 yield return null;
             }
 

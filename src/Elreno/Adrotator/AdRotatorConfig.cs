@@ -409,10 +409,10 @@ namespace Elreno.Adrotator {
 			return networks.ToArray();
 		}
 		
-		private string GenerateUniqueId(int lenght) {
+		private string GenerateUniqueId(int length) {
 			string placeholder = "0123456789abcdefghijklmnopqrstuvwxABCDEFGHIJKLMNOPQRSTUVWXYZ";
 			string returnText = "";
-			for (int i = 0; i < lenght; i++){
+			for (int i = 0; i < length; i++){
 				returnText += placeholder.Substring(Random.Range(0, placeholder.Length), 1);
 			}
 			return returnText;

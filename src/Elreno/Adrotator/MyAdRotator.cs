@@ -210,7 +210,7 @@ namespace Elreno.Adrotator {
 			}
 			
 			if (Time.time - lastInterstitialShown > interstitialsInterval || lastInterstitialShown == 0 || noDelay) {
-				if (ShowInterstitalByName (AdRotatorConfig.current.getNextInterstitialNetwork (""), allowVideo)) {
+				if (ShowInterstitialByName (AdRotatorConfig.current.getNextInterstitialNetwork (""), allowVideo)) {
 					lastInterstitialShown = Time.time;
 					// Preloads the next interstitial a few seconds after one is shown.
 					Invoke ("RequestInterstitials", 5);
@@ -218,7 +218,7 @@ namespace Elreno.Adrotator {
 			}
 		}
 		
-		private bool ShowInterstitalByName(string networkName, bool allowVideo) {
+		private bool ShowInterstitialByName(string networkName, bool allowVideo) {
 			
 			if(networkName == "") {
 				return false;
@@ -236,7 +236,7 @@ namespace Elreno.Adrotator {
 
 			// Recurses down the priority list. The chain stops when getNextInterstitialNetwork
 			// returns "" at the end of the list.
-			return ShowInterstitalByName (AdRotatorConfig.current.getNextInterstitialNetwork (networkName), allowVideo);
+			return ShowInterstitialByName (AdRotatorConfig.current.getNextInterstitialNetwork (networkName), allowVideo);
 		}
 
 		private void RequestVideoByNetwork(string networkName) {
