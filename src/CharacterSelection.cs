@@ -162,8 +162,8 @@ public class CharacterSelection : MonoBehaviour
             //check for touch moved
             if (_touch.phase == TouchPhase.Moved && _allowDrag)
             {
-                Vector3 _currentMousePosition = _camera.ScreenToWorldPoint(new Vector3(_touch.position.x, _touch.position.y, -6.3f));
-                float _xDifference = _currentMousePosition.x - _startDragPosition.x;
+                Vector3 _currentDragPosition = _camera.ScreenToWorldPoint(new Vector3(_touch.position.x, _touch.position.y, -6.3f));
+                float _xDifference = _currentDragPosition.x - _startDragPosition.x;
                 if (Mathf.Abs(_xDifference) > 0)
                 {
                     _isDragging = true;
@@ -175,7 +175,7 @@ public class CharacterSelection : MonoBehaviour
                 _slider.localPosition = _slider.localPosition + new Vector3(_xDifference, 0, 0) * 2;
                 // The start point is reset every frame, so each move uses only the delta since the
                 // previous frame.
-                _startDragPosition = _currentMousePosition;
+                _startDragPosition = _currentDragPosition;
             }
 
             //check for touch end
@@ -269,7 +269,7 @@ public class CharacterSelection : MonoBehaviour
         //resize
         for (int i = 0; i < characters.Count; i++)
         {
-            float posSpeed = 1f;
+            float _targetScale = 1f;
             Vector3 _characterScreenPosition = _camera.WorldToViewportPoint(characters[i].position);
             // Viewport distance from the horizontal centre; 0 means exactly centred.
             float _characterScreenDistance = Mathf.Abs(_characterScreenPosition.x - 0.5f);
@@ -277,7 +277,7 @@ public class CharacterSelection : MonoBehaviour
             {
                 // Inside 0.1 of centre the target scale rises from 1 at the edge to 2 at dead
                 // centre; at distance 0.03 it is 1.7.
-                posSpeed = 2 - _characterScreenDistance * 10;
+                _targetScale = 2 - _characterScreenDistance * 10;
                 _characterName.text = characters[i].name;
                 // The tick sound and button state change only when a different character reaches
                 // the centre, not on every frame.
@@ -306,7 +306,7 @@ public class CharacterSelection : MonoBehaviour
                     }
                 }
             }
-            characters[i].localScale = Vector3.Lerp(characters[i].localScale, new Vector3(posSpeed, posSpeed, posSpeed), Time.deltaTime * 20);
+            characters[i].localScale = Vector3.Lerp(characters[i].localScale, new Vector3(_targetScale, _targetScale, _targetScale), Time.deltaTime * 20);
         }
     }
 

@@ -234,16 +234,16 @@ public class GiftBox : MonoBehaviour
 
         // The gift is recorded as won before any animation plays, so closing the screen partway
         // still keeps it.
-        GameObject CharacterPrefab = SessionManager.current.GetRandomGiftCharacter();
-        GameObject C = GameObject.Instantiate(CharacterPrefab) as GameObject;
-        C.name = CharacterPrefab.name;
-        Character = C.transform;
+        GameObject _characterPrefab = SessionManager.current.GetRandomGiftCharacter();
+        GameObject _gift = GameObject.Instantiate(_characterPrefab) as GameObject;
+        _gift.name = _characterPrefab.name;
+        Character = _gift.transform;
         Character.parent = transform;
         Character.transform.localPosition = new Vector3(0, 0.3f, 0);
         Coin _coin = Character.gameObject.AddComponent<Coin>();
         // Coin stays disabled until the reveal has finished, when ShowCharacter turns it on.
         _coin.enabled = false;
-        SessionManager.current.OnGiftWon(C.name);
+        SessionManager.current.OnGiftWon(_gift.name);
         
         yield return new WaitForSeconds(1f);
         SoundManager.current.PlayGiftBoxOpeningSound();
@@ -290,8 +290,8 @@ public class GiftBox : MonoBehaviour
         Lead.gameObject.SetActive(false);
         Handle.gameObject.SetActive(false);
 
-        GameObject _Pop = Instantiate(PopEffectPrefab, _myTransform.position + Vector3.up, Quaternion.identity) as GameObject;
-        _Pop.transform.localScale = new Vector3(2, 2, 2);
+        GameObject _pop = Instantiate(PopEffectPrefab, _myTransform.position + Vector3.up, Quaternion.identity) as GameObject;
+        _pop.transform.localScale = new Vector3(2, 2, 2);
 
         _isOpening = false;
         MusicManager.current.FadeIn();

@@ -283,12 +283,12 @@ public class Multiplayer : MonoBehaviour{
                 _character=_user.character;
             }
 
-            GameObject Popsey=SessionManager.current.GetCharacterPrefab(_character);
+            GameObject _popsey=SessionManager.current.GetCharacterPrefab(_character);
             if(_isMe){
                 bunny._cameraFollow=true;
                 bunny.IsMe=true;
                 // The local player always uses its own current character, not the networked one.
-                Popsey=SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter);
+                _popsey=SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter);
                 bunny.SelfIndicator.SetActive(true);
                 GameCamera.position=_cameraOffset+new Vector3(_pos.x, _pos.y, _pos.z);
             }else{
@@ -297,7 +297,7 @@ public class Multiplayer : MonoBehaviour{
                 players.Add(bunny);
             }
 
-            GameObject _selfPopsey=(GameObject)Instantiate(Popsey);
+            GameObject _selfPopsey=(GameObject)Instantiate(_popsey);
             _selfPopsey.transform.parent=_selfCharacter.transform;
             _selfPopsey.transform.localPosition=new Vector3(0, 0, 0);
             _selfPopsey.transform.localScale=new Vector3(1, 1, 1);

@@ -140,16 +140,16 @@ public class PuzzleMode : MonoBehaviour
 
     public void AddBlock(int _type, Vector3 _pos, bool _wasRock)
     {
-        GameObject brickPrefab = PoolManager.current.GetBrick(_type);
-        brickPrefab.SetActive(true);
-        bricks.Add(brickPrefab);
-        brickPrefab.transform.parent = _levelsTransform;
-        brickPrefab.transform.localPosition = _pos;
+        GameObject brick = PoolManager.current.GetBrick(_type);
+        brick.SetActive(true);
+        bricks.Add(brick);
+        brick.transform.parent = _levelsTransform;
+        brick.transform.localPosition = _pos;
 
-        if (brickPrefab.tag == "Land" || brickPrefab.tag == "Fire" || brickPrefab.tag == "Rock")
+        if (brick.tag == "Land" || brick.tag == "Fire" || brick.tag == "Rock")
         {
-            Material topMat = brickPrefab.transform.Find("Top").GetComponent<MeshRenderer>().material;
-            Material bottomMat = brickPrefab.transform.Find("Bottom").GetComponent<MeshRenderer>().material;
+            Material topMat = brick.transform.Find("Top").GetComponent<MeshRenderer>().material;
+            Material bottomMat = brick.transform.Find("Bottom").GetComponent<MeshRenderer>().material;
 
             bool changeColor = true;
             if (Mathf.Abs(_pos.x) % 2 == 0 && Mathf.Abs(_pos.z) % 2 == 1)
@@ -245,11 +245,11 @@ public class PuzzleMode : MonoBehaviour
             SoundManager.current.PlayBrickPopSound();
         }
 
-        GameObject pref = PoolManager.current.GetBrickDestroyEffect(_cube);
-        if (pref)
+        GameObject effect = PoolManager.current.GetBrickDestroyEffect(_cube);
+        if (effect)
         {
-            pref.transform.position = _pos;
-            pref.SetActive(true);
+            effect.transform.position = _pos;
+            effect.SetActive(true);
         }
     }
 

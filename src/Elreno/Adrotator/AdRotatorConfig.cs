@@ -306,20 +306,20 @@ namespace Elreno.Adrotator {
 		/// is "".
 		/// </summary>
 		public string getNextInterstitialNetwork(string currentNetwork) {
-			bool result = false;
+			bool pastCurrent = false;
 			
 			if (currentNetwork == "") {
-				result = true;
+				pastCurrent = true;
 			}
 			
 			for (int i = 0; i < interstitialNetworks.Length; i++) {
 				
-				if (result && IsInterstitialNetworkActive(interstitialNetworks[i])) {
+				if (pastCurrent && IsInterstitialNetworkActive(interstitialNetworks[i])) {
 					return interstitialNetworks[i];
 				}
 				
 				if (interstitialNetworks[i] == currentNetwork) {
-					result = true;
+					pastCurrent = true;
 				}
 				
 			}
@@ -328,20 +328,20 @@ namespace Elreno.Adrotator {
 		}
 		
 		public string getNextBannerNetwork(string currentNetwork) {
-			bool result = false;
+			bool pastCurrent = false;
 			
 			if (currentNetwork == "") {
-				result = true;
+				pastCurrent = true;
 			}
 			
 			for (int i = 0; i < bannerNetworks.Length; i++) {
 				
-				if (result && IsBannerNetworkActive(bannerNetworks[i])) {
+				if (pastCurrent && IsBannerNetworkActive(bannerNetworks[i])) {
 					return bannerNetworks[i];
 				}
 				
 				if (bannerNetworks[i] == currentNetwork) {
-					result = true;
+					pastCurrent = true;
 				}
 				
 			}
@@ -350,20 +350,20 @@ namespace Elreno.Adrotator {
 		}
 		
 		public string getNextVideoNetwork(string currentNetwork) {
-			bool result = false;
+			bool pastCurrent = false;
 			
 			if (currentNetwork == "") {
-				result = true;
+				pastCurrent = true;
 			}
 			
 			for (int i = 0; i < videoNetworks.Length; i++) {
 				
-				if (result && IsVideoNetworkActive(videoNetworks[i])) {
+				if (pastCurrent && IsVideoNetworkActive(videoNetworks[i])) {
 					return videoNetworks[i];
 				}
 				
 				if (videoNetworks[i] == currentNetwork) {
-					result = true;
+					pastCurrent = true;
 				}
 				
 			}
@@ -379,14 +379,14 @@ namespace Elreno.Adrotator {
 			List<string> networks = new List<string>();
 			
 			// Splits on single characters, " "[0] and "-"[0].
-			string[] strArr = raw.Split(" "[0]);
+			string[] tokens = raw.Split(" "[0]);
 			
-			for (int i=0; i < strArr.Length; i++) {
-				if (strArr[i].StartsWith(flag)) {
-					string[] strArr2 = strArr[i].Split("-"[0]);
-					for (int j=0; j < strArr2.Length; j++) {
+			for (int i=0; i < tokens.Length; i++) {
+				if (tokens[i].StartsWith(flag)) {
+					string[] codes = tokens[i].Split("-"[0]);
+					for (int j=0; j < codes.Length; j++) {
 						
-						string netName = getNetworkByCode(strArr2[j]);
+						string netName = getNetworkByCode(codes[j]);
 						
 						// check if network is enabled
 						if (flag == "fcfg-" && !IsInterstitialNetworkEnabled(netName)) {

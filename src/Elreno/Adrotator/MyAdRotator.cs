@@ -364,17 +364,17 @@ namespace Elreno.Adrotator {
 
 			// Walks forward to the next network's request. Each failure moves one step down the
 			// list, never back to the start.
-			string network2 = AdRotatorConfig.current.getNextInterstitialNetwork (network);
-			if (network2 != "") {
-				RequestInterstitialByNetwork (network2);
+			string nextNetwork = AdRotatorConfig.current.getNextInterstitialNetwork (network);
+			if (nextNetwork != "") {
+				RequestInterstitialByNetwork (nextNetwork);
 			}			
 		}
 
 		private void OnVideoFailed(string network) {
 
-			string network2 = AdRotatorConfig.current.getNextVideoNetwork (network);
-			if (network2 != "") {
-				RequestVideoByNetwork (network2);
+			string nextNetwork = AdRotatorConfig.current.getNextVideoNetwork (network);
+			if (nextNetwork != "") {
+				RequestVideoByNetwork (nextNetwork);
 			}			
 		}
 		
