@@ -203,7 +203,7 @@ public class Bot : MonoBehaviour{
         }
     }
     IEnumerator BounceSpring(GameObject spring){
-        GameObject _top=spring.transform.Find("Top").transform.gameObject;
+        GameObject _top=spring.transform.Find("Top").gameObject;
         // Five bounces, each shorter by one frame per direction: 8, 7, 6, 5 and 4 frames up and
         // down. The spring is then destroyed.
         for(int j=0; j<5; j++){

@@ -103,8 +103,8 @@ public class ChallengesManager : MonoBehaviour
         // Challenges cycle through eight kinds. Factor 0 is the eighth kind, and level counts the
         // cycles. Example: challenge 10 gives factor 2, level 2, "Collect 10 coins in one game";
         // challenge 16 gives factor 0, level 2.
-        int _factor = Mathf.FloorToInt(CurrentChallenge % 8);
-        int _level = Mathf.FloorToInt((CurrentChallenge - 1) / 8) + 1;
+        int _factor = CurrentChallenge % 8;
+        int _level = (CurrentChallenge - 1) / 8 + 1;
 
         // The three switches must keep the same factor-to-counter-and-target mapping, or the text,
         // progress and completion check will disagree.
@@ -135,8 +135,8 @@ public class ChallengesManager : MonoBehaviour
 
     public string GetCurrentChallenge()
     {
-        int _factor = Mathf.FloorToInt(CurrentChallenge % 8);
-        int _level = Mathf.FloorToInt((CurrentChallenge - 1) / 8) + 1;
+        int _factor = CurrentChallenge % 8;
+        int _level = (CurrentChallenge - 1) / 8 + 1;
 
         switch (_factor)
         {
@@ -168,8 +168,8 @@ public class ChallengesManager : MonoBehaviour
         if (AllChallengesCompleted())
             return false;
 
-        int _factor = Mathf.FloorToInt(CurrentChallenge % 8);
-        int _level = Mathf.FloorToInt((CurrentChallenge - 1) / 8) + 1;
+        int _factor = CurrentChallenge % 8;
+        int _level = (CurrentChallenge - 1) / 8 + 1;
 
         switch (_factor)
         {

@@ -73,7 +73,7 @@ public class CharacterSelection : MonoBehaviour
                 _unlocked = false;
             }
 
-            GameObject go = GameObject.Instantiate(_character) as GameObject;
+            GameObject go = GameObject.Instantiate(_character);
             if (_unlocked)
                 go.tag = "Pops";
 
@@ -81,7 +81,7 @@ public class CharacterSelection : MonoBehaviour
             // The collider is what the tap raycast in Update hits; the kinematic body keeps
             // physics from moving the character.
             go.AddComponent<BoxCollider>();
-            Rigidbody _body = go.AddComponent<Rigidbody>() as Rigidbody;
+            Rigidbody _body = go.AddComponent<Rigidbody>();
             _body.isKinematic = true;
         
             go.transform.parent = _slider;
@@ -379,10 +379,10 @@ public class CharacterSelection : MonoBehaviour
                 GameObject go = characters[i].gameObject;
 
                 GameObject character = SessionManager.current.GetCharacterPrefab(_name);
-                GameObject _character = GameObject.Instantiate(character) as GameObject;
+                GameObject _character = GameObject.Instantiate(character);
                 _character.name = character.name;
                 _character.AddComponent<BoxCollider>();
-                Rigidbody _body = _character.AddComponent<Rigidbody>() as Rigidbody;
+                Rigidbody _body = _character.AddComponent<Rigidbody>();
                 _body.isKinematic = true;
 
                 _character.transform.parent = _slider;

@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour
         // The holder sits 15 units below the player; Death is placed below it until the level is
         // built.
         _levelsTransform.position = _pos + new Vector3(0f, -15f, 0f);
-        Death.transform.position = _levelsTransform.position + new Vector3(0f, -10f ,0f);
+        Death.position = _levelsTransform.position + new Vector3(0f, -10f ,0f);
 
         int _minLevel = 1;
         int _maxLevel = Mathf.Clamp(CurrentDepth * 10, 1, LevelFactory.MaxLevels);
@@ -180,7 +180,7 @@ public class GameManager : MonoBehaviour
         // floor(depth/3) are capped at level 30. Example: depth 6 builds three segments and only
         // the first is capped.
         _counter++;
-        if (_counter < Mathf.FloorToInt(CurrentDepth/3))
+        if (_counter < CurrentDepth / 3)
             _maxLevel = Mathf.Clamp(_maxLevel, 0, 30);
 
         // Random.Range with ints excludes the upper bound, hence +1.
@@ -203,9 +203,9 @@ public class GameManager : MonoBehaviour
         }
 
         //put "death" object to the last position so player wont see it
-        Death.transform.position = _lastPos + _levelsTransform.position + new Vector3(0f, -15f, 0f);
+        Death.position = _lastPos + _levelsTransform.position + new Vector3(0f, -15f, 0f);
 
-        if(_counter <= Mathf.FloorToInt(CurrentDepth / 3))
+        if(_counter <= CurrentDepth / 3)
             LoadLevel(_pos, false, _lastPos + Vector3.down + Vector3.right, _counter);
     }
 

@@ -235,11 +235,11 @@ public class GiftBox : MonoBehaviour
         // The gift is recorded as won before any animation plays, so closing the screen partway
         // still keeps it.
         GameObject _characterPrefab = SessionManager.current.GetRandomGiftCharacter();
-        GameObject _gift = GameObject.Instantiate(_characterPrefab) as GameObject;
+        GameObject _gift = GameObject.Instantiate(_characterPrefab);
         _gift.name = _characterPrefab.name;
         Character = _gift.transform;
         Character.parent = transform;
-        Character.transform.localPosition = new Vector3(0, 0.3f, 0);
+        Character.localPosition = new Vector3(0, 0.3f, 0);
         Coin _coin = Character.gameObject.AddComponent<Coin>();
         // Coin stays disabled until the reveal has finished, when ShowCharacter turns it on.
         _coin.enabled = false;
@@ -290,7 +290,7 @@ public class GiftBox : MonoBehaviour
         Lead.gameObject.SetActive(false);
         Handle.gameObject.SetActive(false);
 
-        GameObject _pop = Instantiate(PopEffectPrefab, _myTransform.position + Vector3.up, Quaternion.identity) as GameObject;
+        GameObject _pop = Instantiate(PopEffectPrefab, _myTransform.position + Vector3.up, Quaternion.identity);
         _pop.transform.localScale = new Vector3(2, 2, 2);
 
         _isOpening = false;
@@ -307,7 +307,7 @@ public class GiftBox : MonoBehaviour
         SoundManager.current.PlayKidsCheeringSound();
         for (int i = 0; i < 10; i++)
         {
-            Character.localPosition = Character.localPosition + new Vector3(0, 1.0f, 0) / (float)10;
+            Character.localPosition = Character.localPosition + new Vector3(0, 1.0f, 0) / 10f;
             yield return null;
         }
 
@@ -315,8 +315,8 @@ public class GiftBox : MonoBehaviour
         Instantiate(FirewordsEffectPrefab, _myTransform.position + new Vector3(0, 4f, 0), Quaternion.identity);
         for (int i = 0; i < 10; i++)
         {
-            Character.localPosition = Character.localPosition + new Vector3(-1, -1, 1) / (float)(20);
-            Character.localScale = Character.localScale + new Vector3(1, 1, 1) / (float)(15);
+            Character.localPosition = Character.localPosition + new Vector3(-1, -1, 1) / 20f;
+            Character.localScale = Character.localScale + new Vector3(1, 1, 1) / 15f;
             yield return null;
         }
 
@@ -328,15 +328,15 @@ public class GiftBox : MonoBehaviour
         {
             for (int i = 0; i < 6; i++)
             {
-                Character.localPosition = Character.localPosition + new Vector3(-1, 0, 1) / (float)(15 * j);
-                Character.localScale = Character.localScale + new Vector3(1, 1, 1) / (float)(10 * j);
+                Character.localPosition = Character.localPosition + new Vector3(-1, 0, 1) / (15 * j);
+                Character.localScale = Character.localScale + new Vector3(1, 1, 1) / (10 * j);
                 yield return null;
             }
 
             for (int i = 0; i < 6; i++)
             {
-                Character.localPosition = Character.localPosition - new Vector3(-1, 0, 1) / (float)(15f * j);
-                Character.localScale = Character.localScale - new Vector3(1, 1, 1) / (float)(10f * j);
+                Character.localPosition = Character.localPosition - new Vector3(-1, 0, 1) / (15f * j);
+                Character.localScale = Character.localScale - new Vector3(1, 1, 1) / (10f * j);
                 yield return null;
             }
         }

@@ -645,7 +645,7 @@ public class MenuBunny : MonoBehaviour {
 	}
 
 	IEnumerator BounceSpring(GameObject spring) {
-		GameObject springTop = spring.transform.Find("Top").transform.gameObject;
+		GameObject springTop = spring.transform.Find("Top").gameObject;
 
 		// Five bounces that each get shorter: loop k moves the top by (8-k)*0.02 each way.
 		for (int k = 0; k < 5; k++)
@@ -662,7 +662,7 @@ public class MenuBunny : MonoBehaviour {
 		}
 
         GameManager.current.OnCubeDestroy(3, spring.transform.position);
-		spring.gameObject.SetActive(false);
+		spring.SetActive(false);
 		yield return null;
 	}
 

@@ -185,7 +185,7 @@ public class MultiPlayerBunny : MonoBehaviour {
 	public void SendJump(Vector3 _next, Vector3 _to) {
 	    _messageCounter++;
 		byte[] _data   = new byte[8];
-		_data[0]       = (int)'A';
+		_data[0]       = (byte)'A';
 		_data[1]       = (byte)_messageCounter;
 		_data[2]  	   = (byte)_next.x;
 		_data[3]  	   = (byte)_next.y;
@@ -508,7 +508,7 @@ public class MultiPlayerBunny : MonoBehaviour {
 	}
 
 	IEnumerator BounceSpring(GameObject spring) {
-		GameObject springTop = spring.transform.Find("Top").transform.gameObject;
+		GameObject springTop = spring.transform.Find("Top").gameObject;
 		// Each of the five bounces is one frame shorter than the last (8, 7, 6, 5, 4 frames up and
 		// down) before the spring is removed.
 		for(var i = 0; i < 5; i++) {
@@ -525,7 +525,7 @@ public class MultiPlayerBunny : MonoBehaviour {
 
 		Multiplayer.current.OnCubeDestroy(3,spring.transform.position);
 
-		spring.gameObject.SetActive(false);
+		spring.SetActive(false);
 
 		yield return null;
 	}

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Purchasing;
-using Elreno;
 using Elreno.Adrotator;
 using UnityEngine;
 using UnityEngine.UI;
@@ -272,7 +270,7 @@ public class Multiplayer : MonoBehaviour{
                 _isMe=true;
             }
             
-            GameObject _selfCharacter=(GameObject)Instantiate(PlayerPrefab, _pos, Quaternion.identity);
+            GameObject _selfCharacter=Instantiate(PlayerPrefab, _pos, Quaternion.identity);
             MultiPlayerBunny bunny=_selfCharacter.GetComponent<MultiPlayerBunny>();
 
             bunny.ParticipateId=participants[i];
@@ -297,7 +295,7 @@ public class Multiplayer : MonoBehaviour{
                 players.Add(bunny);
             }
 
-            GameObject _selfPopsey=(GameObject)Instantiate(_popsey);
+            GameObject _selfPopsey=Instantiate(_popsey);
             _selfPopsey.transform.parent=_selfCharacter.transform;
             _selfPopsey.transform.localPosition=new Vector3(0, 0, 0);
             _selfPopsey.transform.localScale=new Vector3(1, 1, 1);
@@ -328,7 +326,7 @@ public class Multiplayer : MonoBehaviour{
             _type=0;
         }
         
-		GameObject _cubeObject=(GameObject)PoolManager.current.GetBrick(_type);
+		GameObject _cubeObject=PoolManager.current.GetBrick(_type);
 		_cubeObject.SetActive(true);
 		_cubeObject.transform.parent=_levelsTransform;
 		_cubeObject.transform.localPosition=_pos;
@@ -368,7 +366,7 @@ public class Multiplayer : MonoBehaviour{
         }
 
         if(_hasCoin){
-            GameObject _coin=(GameObject)PoolManager.current.GetBrick(6);
+            GameObject _coin=PoolManager.current.GetBrick(6);
             _coin.SetActive(true);
 		    _coin.transform.parent=_levelsTransform;
 		    _coin.transform.localPosition=_pos+new Vector3(0, 1, 0);
@@ -389,9 +387,9 @@ public class Multiplayer : MonoBehaviour{
         }
     }
 	IEnumerator _OnDeath(){
-        if(Elreno.Adrotator.MyAdRotator.current!=null){
+        if(MyAdRotator.current!=null){
             yield return new WaitForSeconds(.5f);
-			Elreno.Adrotator.MyAdRotator.current.ShowInterstitials(false, true);
+			MyAdRotator.current.ShowInterstitials(false, true);
         }
 
         Results.SetActive(true);
@@ -427,7 +425,7 @@ public class Multiplayer : MonoBehaviour{
             }
             SoundManager.current.PlayScoreSound(false);
             Crowns[0].SetActive(true);
-            Instantiate(FireworksEffect, GameCamera.transform.position-_cameraOffset+new Vector3(0, -4, 0), Quaternion.identity);
+            Instantiate(FireworksEffect, GameCamera.position-_cameraOffset+new Vector3(0, -4, 0), Quaternion.identity);
             SoundManager.current.PlayFireworksSound();
             SessionManager.current.TotalCrowns+=3;
         }else if(place==2){
@@ -445,7 +443,7 @@ public class Multiplayer : MonoBehaviour{
 		SessionManager.current.MultiplayerGamePlays+=1;
         
         // Moves the crown by the camera's follow point, relative to where the crown was.
-        this.Crown.transform.position+=GameCamera.transform.position-_cameraOffset;
+        this.Crown.transform.position+=GameCamera.position-_cameraOffset;
         this.Crown.SetActive(true);
         Leaderboards.current.SubmitLeaderBoardScore(SessionManager.current.TotalCrowns, false);
 

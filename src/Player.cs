@@ -253,7 +253,7 @@ public class Player : MonoBehaviour {
     private IEnumerator BounceSpring(GameObject spring)
     {
         // Only the child named Top bobs; the spring must have that child.
-        GameObject springTop = spring.transform.Find("Top").transform.gameObject;
+        GameObject springTop = spring.transform.Find("Top").gameObject;
         // Five shrinking bounces of 8 down to 4 frames each way, ending at the start height.
         for (int i = 0; i < 5; i++)
         {

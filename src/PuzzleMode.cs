@@ -120,7 +120,7 @@ public class PuzzleMode : MonoBehaviour
 
 
         GameObject characterPrefab = SessionManager.current.GetCharacterPrefab(SessionManager.current.GetCurrentCharacter());
-        GameObject character = Instantiate(characterPrefab) as GameObject;
+        GameObject character = Instantiate(characterPrefab);
         character.transform.parent = Player.transform;
         character.transform.localPosition = new Vector3(0, 0, 0);
         character.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -128,7 +128,7 @@ public class PuzzleMode : MonoBehaviour
         Player.SetActive(true);
 
         _levelsTransform.position = new Vector3(0, -15, 0);
-        Death.transform.position = _levelsTransform.position + new Vector3(0, -20, 0);
+        Death.position = _levelsTransform.position + new Vector3(0, -20, 0);
 
         List<Vector4> level = PuzzleLevels.GetLevel(_levelNumber);
         for (int i = 0; i < level.Count; i++)

@@ -298,10 +298,10 @@ public class PuzzlePlayer : MonoBehaviour
             float movedWithCamera = _camera.position.y - _cameraLastYPosition;
             for (int i = 0; i < Clouds.Length; i++)
             {
-                Clouds[i].transform.position -= new Vector3(0, movedWithCamera, 0) * (0.1f / Clouds[i].localScale.x);
-                if (Clouds[i].transform.position.y > 7)
+                Clouds[i].position -= new Vector3(0, movedWithCamera, 0) * (0.1f / Clouds[i].localScale.x);
+                if (Clouds[i].position.y > 7)
                 {
-                    Clouds[i].transform.position += new Vector3(0, -10, 0);
+                    Clouds[i].position += new Vector3(0, -10, 0);
 
                 }
             }
@@ -479,7 +479,7 @@ public class PuzzlePlayer : MonoBehaviour
 
     IEnumerator BounceSpring(GameObject spring)
     {
-        GameObject springTop = spring.transform.Find("Top").transform.gameObject;
+        GameObject springTop = spring.transform.Find("Top").gameObject;
         for (int i = 0; i < 5; i++)
         {
             for (int j = i; j < 8; j++)
@@ -494,7 +494,7 @@ public class PuzzlePlayer : MonoBehaviour
             }
         }
         PuzzleMode.current.OnCubeDestroy(3, spring.transform.position);
-        spring.gameObject.SetActive(false);
+        spring.SetActive(false);
         yield return null;
     }
 

@@ -110,9 +110,9 @@ public class UIManager : MonoBehaviour
     public GameObject BestScorePanel;
     public GameObject NewBestScorePanel;
     public GameObject FreeCharacterPanel;
-    public UnityEngine.UI.Text ScorePanelText;
-    public UnityEngine.UI.Text BestScorePanelText;
-    public UnityEngine.UI.Text NewBestScorePanelText;
+    public Text ScorePanelText;
+    public Text BestScorePanelText;
+    public Text NewBestScorePanelText;
     public GameObject TapToRestart;
 
     private bool _showSettings = false;
@@ -766,7 +766,7 @@ public class UIManager : MonoBehaviour
             Destroy(_singlePlayerCharacterRef);
         }
 
-        _singlePlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter)) as GameObject;
+        _singlePlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter));
         _singlePlayerCharacterRef.transform.parent = SinglePlayerCharacter.transform;
         _singlePlayerCharacterRef.transform.localPosition = new Vector3(0f, 0f, 0f);
         _singlePlayerCharacterRef.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -777,7 +777,7 @@ public class UIManager : MonoBehaviour
             Destroy(_multiPlayerCharacterRef);
         }
 
-        _multiPlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter)) as GameObject;
+        _multiPlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter));
         _multiPlayerCharacterRef.transform.parent = MultiPlayerCharacter.transform;
         _multiPlayerCharacterRef.transform.localPosition = new Vector3(0f, 0f, 0f);
         _multiPlayerCharacterRef.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -788,7 +788,7 @@ public class UIManager : MonoBehaviour
             Destroy(_puzzlePlayerCharacterRef);
         }
 
-        _puzzlePlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter)) as GameObject;
+        _puzzlePlayerCharacterRef = GameObject.Instantiate(SessionManager.current.GetCharacterPrefab(SessionManager.current.CurrentCharacter));
         _puzzlePlayerCharacterRef.transform.parent = PuzzlePlayerCharacter.transform;
         _puzzlePlayerCharacterRef.transform.localPosition = new Vector3(0f, 0f, 0f);
         _puzzlePlayerCharacterRef.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -873,7 +873,7 @@ public class UIManager : MonoBehaviour
 
             RectTransform _rectMedal = ChallengeMedal.GetComponent<RectTransform>();
             Image _medal = ChallengeMedal.GetComponent<Image>();
-            _rectMedal.transform.localScale = new Vector3(2f, 2f, 2f);
+            _rectMedal.localScale = new Vector3(2f, 2f, 2f);
             _medal.color = new Color(1f, 1f, 1f, 0.1f);
             ChallengeMedal.SetActive(true);
 
@@ -886,7 +886,7 @@ public class UIManager : MonoBehaviour
             for (int i = 0; i < 10; i++)
             {
                 _medal.color = new Color(1f, 1f, 1f, 0.1f * i);
-                _rectMedal.transform.localScale = new Vector3(2f - (i / 10f), 2f - (i / 10f), 2f - (i / 10f));
+                _rectMedal.localScale = new Vector3(2f - (i / 10f), 2f - (i / 10f), 2f - (i / 10f));
                 yield return null;
             }
 
@@ -1043,7 +1043,7 @@ public class UIManager : MonoBehaviour
         ScorePanel.SetActive(false);
         BestScorePanel.SetActive(false);
         TapToRestart.SetActive(false);
-        GameOverTitle.gameObject.SetActive(false);
+        GameOverTitle.SetActive(false);
         OpenGiftBoxNotification.SetActive(false);
 
         SinglePlayer.SetActive(false);
@@ -1081,7 +1081,7 @@ public class UIManager : MonoBehaviour
             ScorePanel.SetActive(true);
             BestScorePanel.SetActive(true);
             TapToRestart.SetActive(true);
-            GameOverTitle.gameObject.SetActive(true);
+            GameOverTitle.SetActive(true);
             HomeButton.SetActive(true);
             CharacterName.gameObject.SetActive(false);
 
@@ -1119,7 +1119,7 @@ public class UIManager : MonoBehaviour
         BestScorePanel.SetActive(false);
         NewBestScorePanel.SetActive(false);
         TapToRestart.SetActive(false);
-        GameOverTitle.gameObject.SetActive(false);
+        GameOverTitle.SetActive(false);
         OpenGiftBoxNotification.SetActive(false);
 
         SinglePlayer.SetActive(false);
@@ -1172,7 +1172,7 @@ public class UIManager : MonoBehaviour
 
             TapToRestart.SetActive(true);
             HomeButton.SetActive(true);
-            GameOverTitle.gameObject.SetActive(true);
+            GameOverTitle.SetActive(true);
         }
 
         ShowSettingsButton(true);

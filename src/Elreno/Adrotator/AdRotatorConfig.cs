@@ -378,12 +378,11 @@ namespace Elreno.Adrotator {
 		private string[] parseNetworkList(string raw, string flag) {
 			List<string> networks = new List<string>();
 			
-			// Splits on single characters, " "[0] and "-"[0].
-			string[] tokens = raw.Split(" "[0]);
+			string[] tokens = raw.Split(' ');
 			
 			for (int i=0; i < tokens.Length; i++) {
 				if (tokens[i].StartsWith(flag)) {
-					string[] codes = tokens[i].Split("-"[0]);
+					string[] codes = tokens[i].Split('-');
 					for (int j=0; j < codes.Length; j++) {
 						
 						string netName = getNetworkByCode(codes[j]);
