@@ -113,7 +113,7 @@ public class MenuBunny : MonoBehaviour {
 				// in mud.
 				if (distance > 20f && !_isInMud){
 					// get angle in degrees
-					float _angle = Mathf.Atan2(diff.y,diff.x) * 180 / Mathf.PI;
+					float _angle = Mathf.Atan2(diff.y,diff.x) * Mathf.Rad2Deg;
 					// call swipe function
 					OnSwipe(_angle);
 					_cancelSwipe = true;
@@ -147,7 +147,7 @@ public class MenuBunny : MonoBehaviour {
 						// normalize it, so we can compare it
 						diff = diff.normalized;
 						// get angle in degrees
-						float _angle = Mathf.Atan2(diff.y,diff.x) * 180 / Mathf.PI;
+						float _angle = Mathf.Atan2(diff.y,diff.x) * Mathf.Rad2Deg;
 					}
 				}	
 			}
@@ -709,8 +709,6 @@ public class MenuBunny : MonoBehaviour {
 
 	IEnumerator TutorialDone()
 	{
-		float g = gravity;
-
 		if(GameManager.current.CurrentDepth == 0){
 			TutorialText.text = "Tutorial Complete\r\n\r\nKeep going!";
 			yield return new WaitForSeconds(3f);

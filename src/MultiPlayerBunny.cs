@@ -355,7 +355,6 @@ public class MultiPlayerBunny : MonoBehaviour {
 
 			_camera.position = new Vector3 (_myTransform.position.x + this._cameraOffset.x, _yPosition, _myTransform.position.z + this._cameraOffset.z);
 
-			float CameraOffsetY = _camera.position.y - _cameraLastYPosition;
 			_cameraLastYPosition = _camera.position.y;
 		}
 	}

@@ -547,7 +547,6 @@ public class Multiplayer : MonoBehaviour{
             _arenaLevel=data[1];
 
             data[0]=74;
-            data[1]=data[1];
             Leaderboards.current.SendToUser(data, true, sender);  
         }else if(data.Length>=2 && data[0]==74){
             _arenaLevel=data[1];

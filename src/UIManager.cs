@@ -1017,7 +1017,6 @@ public class UIManager : MonoBehaviour
 
         GiftBoxTitle.SetActive(true);
         TapToRestart.SetActive(false);
-        TapToRestart.SetActive(false);
 
         LeftArrow.gameObject.SetActive(false);
         RightArrow.gameObject.SetActive(false);
@@ -1042,7 +1041,6 @@ public class UIManager : MonoBehaviour
         NewBestScorePanel.SetActive(false);
         ScorePanel.SetActive(false);
         BestScorePanel.SetActive(false);
-        TapToRestart.SetActive(false);
         GameOverTitle.SetActive(false);
         OpenGiftBoxNotification.SetActive(false);
 

@@ -242,8 +242,8 @@ namespace Elreno.Adrotator {
 		}
 		
 		public void OnVideoReward(object sender, Reward args) {
-			// Always reports a reward of 3, whatever amount args carries.
-			MyAdRotator.current.OnVideoReward(3);
+			// Always reports RewardPerVideo, whatever amount args carries.
+			MyAdRotator.current.OnVideoReward(AdRotatorAdSettings.RewardPerVideo);
 		}
 
 	}
