@@ -7,16 +7,10 @@ public class AutoDestroy : MonoBehaviour {
 
 	public float Delay;
 
-	/// <summary>
-	/// Start this instance.
-	/// </summary>
 	void Start () {
 		Invoke("DestroyThis",Delay);
 	}
 
-	/// <summary>
-	/// Destroies game obejct.
-	/// </summary>
 	void DestroyThis(){
 		Destroy(gameObject);
 	}

@@ -60,9 +60,6 @@ public class MenuBunny : MonoBehaviour {
 
 	bool IsLanded;
 
-	/// <summary>
-	/// Awake this instance.
-	/// </summary>
 	void Awake(){
 		_myTransform = transform;
 		_rigidbody = GetComponent<Rigidbody>();
@@ -84,9 +81,6 @@ public class MenuBunny : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Update this instance.
-	/// </summary>
 	void Update(){
 		//Check all touches
 		if(Input.touchCount == 1){
@@ -102,11 +96,11 @@ public class MenuBunny : MonoBehaviour {
 			}
 			//if touched and moved with finger
 			if(touch.phase == TouchPhase.Moved && !_cancelSwipe && _cameraFollow){
-				//get difference between current position and begining position
+				//get difference between current position and beginning position
 				Vector2 diff = touch.position - _lastSwipePosition;
 				// normalize it, so we can compare it
 				diff = diff.normalized;
-				// get distance between current position and begining position
+				// get distance between current position and beginning position
 				float distance = Vector2.Distance(touch.position, _lastSwipePosition);
 
 				// Swipes shorter than 20 pixels are ignored, and swiping is disabled while stuck
@@ -142,7 +136,7 @@ public class MenuBunny : MonoBehaviour {
 					Vector3 ScreenPos = MainCamera.WorldToScreenPoint(_myTransform.position);
 					//check if player is not touching
 					if(Vector2.Distance(new Vector2(ScreenPos.x,ScreenPos.y),touch.position) > 40f && IsLanded){
-						//get difference between current position and begining position
+						//get difference between current position and beginning position
 						Vector2 diff = touch.position - new Vector2(ScreenPos.x,ScreenPos.y);
 						// normalize it, so we can compare it
 						diff = diff.normalized;
@@ -154,11 +148,8 @@ public class MenuBunny : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Ons the swipe.
-	/// </summary>
 	void OnSwipe(float _angle){
-		//normelize angle
+		//normalize angle
 		if(_angle < 0)
 			_angle = 360f + _angle;
 			// Flips the angle to clockwise, so 0..360 runs right, down, left, up on screen.
@@ -195,9 +186,6 @@ public class MenuBunny : MonoBehaviour {
 			}
 	}
 
-	/// <summary>
-	/// Fixeds the update.
-	/// </summary>
 	void FixedUpdate(){
 		if(_isInMud){
 			// Mud uses much weaker gravity (-2 against -29.8) so the character sinks slowly.
@@ -319,9 +307,6 @@ public class MenuBunny : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Lates the update.
-	/// </summary>
 	void LateUpdate(){
 		// Camera follows only in single-player and never moves up; its ceiling is the last landed
 		// block plus the offset.
@@ -350,9 +335,6 @@ public class MenuBunny : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Raises the collision enter event.
-	/// </summary>
 	void OnCollisionEnter(Collision other) {
 
         GameObject theHit = other.gameObject;
@@ -563,10 +545,6 @@ public class MenuBunny : MonoBehaviour {
         
     }
 
-    /// <summary>
-    /// Ons the trigger enter.
-    /// </summary>
-    /// <param name="other">Other.</param>
     void OnTriggerEnter(Collider other) {
 
         if (other.gameObject.tag == "Death"){
@@ -611,10 +589,6 @@ public class MenuBunny : MonoBehaviour {
         }
 	}
 
-	/// <summary>
-	/// Raises the trigger stay event.
-	/// </summary>
-	/// <param name="other">Other.</param>
 	void OnTriggerStay(Collider other) {
 		
 		if (other.gameObject.tag == "Mud") {
@@ -632,10 +606,6 @@ public class MenuBunny : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Raises the trigger exit event.
-	/// </summary>
-	/// <param name="other">Other.</param>
 	void OnTriggerExit(Collider other) {
 
 		if (other.gameObject.tag == "Mud") {

@@ -60,7 +60,7 @@ public class PoolManager : MonoBehaviour
             }
         }
 
-        //instate a new one if it was not found
+        //instantiate a new one if it was not found
         GameObject _brick = Instantiate(BrickPrefabs[_index]);
         Bricks.Add(_brick);
 
