@@ -230,8 +230,8 @@ public class GameManager : MonoBehaviour
         {
             // Renderer.material gives this renderer its own material instance, so the tint changes
             // only this block.
-            Material _upperColor = _newBrick.transform.Find("Top").GetComponent<MeshRenderer>().material;
-            Material _lowerColor = _newBrick.transform.Find("Bottom").GetComponent<MeshRenderer>().material;
+            Material _upperMaterial = _newBrick.transform.Find("Top").GetComponent<MeshRenderer>().material;
+            Material _lowerMaterial = _newBrick.transform.Find("Bottom").GetComponent<MeshRenderer>().material;
 
             bool _increase = true;
 
@@ -243,19 +243,19 @@ public class GameManager : MonoBehaviour
             if (Mathf.Abs(_pos.x) % 2 == 1 && Mathf.Abs(_pos.z) % 2 == 0)
                 _increase = false;
 
-            float _hue = UnityEngine.Random.Range(0, 10) / 100f;
+            float _tint = UnityEngine.Random.Range(0, 10) / 100f;
 
             if (_increase)
-                _hue = UnityEngine.Random.Range(10, 20) / 100f;
+                _tint = UnityEngine.Random.Range(10, 20) / 100f;
 
-            Color _tempUpColor = _upperColor.color;
-            Color _tempLowColor = _lowerColor.color;
+            Color _tempUpColor = _upperMaterial.color;
+            Color _tempLowColor = _lowerMaterial.color;
 
-            _tempUpColor.r += _hue; _tempUpColor.g += _hue; _tempUpColor.b += _hue;
-            _tempLowColor.r += _hue; _tempLowColor.g += _hue; _tempLowColor.b += _hue;
+            _tempUpColor.r += _tint; _tempUpColor.g += _tint; _tempUpColor.b += _tint;
+            _tempLowColor.r += _tint; _tempLowColor.g += _tint; _tempLowColor.b += _tint;
 
-            _upperColor.color = _tempUpColor;
-            _lowerColor.color = _tempLowColor;
+            _upperMaterial.color = _tempUpColor;
+            _lowerMaterial.color = _tempLowColor;
         }
 
         if (!_wasRock)

@@ -270,8 +270,8 @@ public class Multiplayer : MonoBehaviour{
                 _isMe=true;
             }
             
-            GameObject _selfCharacter=Instantiate(PlayerPrefab, _pos, Quaternion.identity);
-            MultiPlayerBunny bunny=_selfCharacter.GetComponent<MultiPlayerBunny>();
+            GameObject _player=Instantiate(PlayerPrefab, _pos, Quaternion.identity);
+            MultiPlayerBunny bunny=_player.GetComponent<MultiPlayerBunny>();
 
             bunny.ParticipateId=participants[i];
             
@@ -295,12 +295,12 @@ public class Multiplayer : MonoBehaviour{
                 players.Add(bunny);
             }
 
-            GameObject _selfPopsey=Instantiate(_popsey);
-            _selfPopsey.transform.parent=_selfCharacter.transform;
-            _selfPopsey.transform.localPosition=new Vector3(0, 0, 0);
-            _selfPopsey.transform.localScale=new Vector3(1, 1, 1);
+            GameObject _model=Instantiate(_popsey);
+            _model.transform.parent=_player.transform;
+            _model.transform.localPosition=new Vector3(0, 0, 0);
+            _model.transform.localScale=new Vector3(1, 1, 1);
             // Fixed rotation that lines the character model up with the player root.
-            _selfPopsey.transform.localRotation=Quaternion.Euler(new Vector3(-90, 90, 0));
+            _model.transform.localRotation=Quaternion.Euler(new Vector3(-90, 90, 0));
         }
         yield return new WaitForSeconds(2.0f);
 		SurviveText.SetActive(false);
@@ -337,19 +337,19 @@ public class Multiplayer : MonoBehaviour{
 			Material _topMat=_cubeObject.transform.Find("Top").GetComponent<MeshRenderer>().material;
 			Material _bottomMat=_cubeObject.transform.Find("Bottom").GetComponent<MeshRenderer>().material;
 
-			bool _isOdd=true;
-			// Checkerboard test on integer coordinates. Cells with x+z odd are not "odd" and get a
-			// 0 to 0.09 tint, and the others get a 0.10 to 0.19 tint. For example, (0,0) gets the
+			bool _brighter=true;
+			// Checkerboard test on integer coordinates. Cells with x+z odd get a 0 to 0.09
+			// tint, and the others get a 0.10 to 0.19 tint. For example, (0,0) gets the
 			// brighter tint and (1,0) the darker one.
 			if(Mathf.Abs(_pos.x)%2==0 && Mathf.Abs(_pos.z)%2==1){
-				_isOdd=false;
+				_brighter=false;
 			}
 			if(Mathf.Abs(_pos.x)%2==1 && Mathf.Abs(_pos.z)%2==0){
-				_isOdd=false;
+				_brighter=false;
 			}
 
 			float _toneFactor=Random.Range(0, 10)/100.0f;
-			if(_isOdd){
+			if(_brighter){
 				_toneFactor=Random.Range(10, 20)/100.0f;
 			}
 			Color _topColor=_topMat.color;

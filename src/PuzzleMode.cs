@@ -151,18 +151,18 @@ public class PuzzleMode : MonoBehaviour
             Material topMat = brick.transform.Find("Top").GetComponent<MeshRenderer>().material;
             Material bottomMat = brick.transform.Find("Bottom").GetComponent<MeshRenderer>().material;
 
-            bool changeColor = true;
+            bool brighter = true;
             if (Mathf.Abs(_pos.x) % 2 == 0 && Mathf.Abs(_pos.z) % 2 == 1)
             {
-                changeColor = false;
+                brighter = false;
             }
             if (Mathf.Abs(_pos.x) % 2 == 1 && Mathf.Abs(_pos.z) % 2 == 0)
             {
-                changeColor = false;
+                brighter = false;
             }
 
             float colorValue = UnityEngine.Random.Range(0, 10) / 100f;
-            if (changeColor)
+            if (brighter)
             {
                 colorValue = UnityEngine.Random.Range(10, 20) / 100f;
             }
